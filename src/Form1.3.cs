@@ -899,7 +899,7 @@ namespace Visual_components
                     resultX = ("X:error");
                     resultY = ("Y:error");
                 }
-                MeasuredAngle_0to90(main.RotBox, requiredMargin: 0.2);
+                MeasuredAngle_0to90(main.RotBox, squareDiffFrac: 0.2);
 
                 // AngleDeg may already include the 180° flip from the arrow-side test.
                 lblAngle.Text = $"Angle: {main.AngleDeg:F1} °";

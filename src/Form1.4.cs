@@ -339,12 +339,14 @@ namespace Visual_components
             byte[] data = new byte[stride * h];
             Marshal.Copy(mat.DataPointer, data, 0, data.Length);
 
-            // The Bitmap only wraps the managed array without pinning it, so it is cloned at once
-            // into a bitmap that owns its own pixels; the wrapper is disposed before the array can
-            // be collected or moved. Assumes a 3-channel 8-bit BGR Mat, which Format24bppRgb reads
-            // in the same byte order.
-            using var bmp = new Bitmap(w, h, stride, PixelFormat.Format24bppRgb, Marshal.UnsafeAddrOfPinnedArrayElement(data, 0));
-            var safe = (Bitmap)bmp.Clone();
+            // The rows are copied into a bitmap that owns its own pixels (a bitmap wrapping the
+            // unpinned array is read as 32-bit by libgdiplus). Assumes a 3-channel 8-bit BGR Mat,
+            // which Format24bppRgb reads in the same byte order.
+            var safe = new Bitmap(w, h, PixelFormat.Format24bppRgb);
+            var bits = safe.LockBits(new Rectangle(0, 0, w, h), ImageLockMode.WriteOnly, PixelFormat.Format24bppRgb);
+            for (int y = 0; y < h; y++)
+                Marshal.Copy(data, y * stride, bits.Scan0 + y * bits.Stride, w * 3);
+            safe.UnlockBits(bits);
 
             // Dispose the previous image before replacing it; the PictureBox does not release it,
             // and each frame would otherwise hold GDI memory.
@@ -620,6 +622,7 @@ namespace Visual_components
                 Edge_Vertical =    radioEdgeVertical.Checked,
 
             };
+            myParams = vision;
             SaveParams(vision, "vision_params.json");
         }
 

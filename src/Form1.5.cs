@@ -1,6 +1,5 @@
 using Emgu.CV;
 using Emgu.CV.CvEnum;
-using Emgu.CV.Features2D;
 using Emgu.CV.Structure;
 using Emgu.CV.Util;
 using Microsoft.VisualBasic;
@@ -15,7 +14,6 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text.Json;
 using System.Windows.Forms;
-using Visual_components.image_processing;
 using Microsoft.Win32;
 using System.Threading;
 
@@ -158,6 +156,7 @@ namespace Visual_components
             }
             if (Settings1.Default.EnableCon)
             {
+                stop_listening();
                 listening();
             }
             else

@@ -19,8 +19,6 @@ namespace Visual_components
         /*Conversion factors*/
         private double _mmPerPixel = 0;
         /*Calibration stored values*/
-        private bool _calibMode = false;                // calib mode
-        private Point? _calibP1 = null, _calibP2 = null;// preview box points
         private bool _calibHasP1 = false;                 // this bool follows if matbox aready have first point
         private bool _calibHasP2 = false;                 // this bool follows if matbox aready have second point
         /*Measment logic and variables*/
@@ -45,9 +43,6 @@ namespace Visual_components
         private string resultD;
         private string resultF;
         private string former_text;
-        private bool _measureMode;
-        private Point? _measureP1;
-        private Point? _measureP2;
 
         private System.ComponentModel.IContainer components;
         private PictureBox pictureBox1;
@@ -167,7 +162,7 @@ namespace Visual_components
             return key?.GetValue("LicenseInfo") as string;
         }
 
-        private static string HiddenLicenseFilePath =>
+        internal static string HiddenLicenseFilePath =>
             Path.Combine(
                 Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
                 "PrivoZo", "license.dat");
