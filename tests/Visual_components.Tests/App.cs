@@ -133,6 +133,7 @@ namespace Visual_components.Tests
             _timer.Dispose();
             if (Form != null && !Form.IsDisposed) { Form.Close(); Form.Dispose(); }
             Application.DoEvents();
+            try { Directory.Delete(Dir, true); } catch (IOException) { }
         }
     }
 }
