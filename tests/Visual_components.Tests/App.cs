@@ -17,26 +17,23 @@ namespace Visual_components.Tests
         private readonly HashSet<Form> _seen = new HashSet<Form>();
         private readonly System.Windows.Forms.Timer _timer = new System.Windows.Forms.Timer { Interval = 50 };
 
-        public App(bool resetSettings = true)
+        public App()
         {
             Directory.CreateDirectory(Dir);
             Environment.CurrentDirectory = Dir;
-            if (resetSettings)
-            {
-                Settings1.Default.Reset();
-                Settings.Default.Reset();
-            }
+            Settings1.Default.Reset();
+            Settings.Default.Reset();
             _timer.Tick += (s, e) => AnswerDialogs();
             _timer.Start();
         }
 
         /// <summary>Runs body on a new STA thread, as Program runs the form, rethrowing its failure.</summary>
-        public static void Run(Action<App> body, bool resetSettings = true)
+        public static void Run(Action<App> body)
         {
             Exception? error = null;
             var t = new Thread(() =>
             {
-                try { using var app = new App(resetSettings); body(app); }
+                try { using var app = new App(); body(app); }
                 catch (Exception ex) { error = ex; }
             });
             t.SetApartmentState(ApartmentState.STA);
