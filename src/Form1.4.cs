@@ -44,6 +44,7 @@ namespace Visual_components
                 _measureGrayMode = false;
 
                 Detect();
+                _measureGrayPt = null;
                 return;
             }
 

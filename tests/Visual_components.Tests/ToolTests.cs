@@ -55,6 +55,11 @@ namespace Visual_components.Tests
                 app.Click("btnMeasureBrightness");
                 app.ClickImage(200, 150);
                 Assert.Equal("Grayscale at ROI: 200.0", app.Text("lblStatus"));
+                app.Get<NumericUpDown>("numericUpDown2").Value = 10; // min area (mm²), the part is 4 × 4 mm
+                app.Get<NumericUpDown>("numericUpDown5").Value = 3;  // min size (mm)
+                app.Click("btnSnap");
+                Assert.Equal("Found: 1", app.Text("lblStatus"));
+                Assert.Equal("OK", app.Text("lblOkNok"));
             });
         }
 
