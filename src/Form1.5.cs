@@ -367,6 +367,9 @@ namespace Visual_components
 
         private void UpdateStatus(string msg)
         {
+            // After stop_listening (Settings, or the form closing) the thread ends quietly: its
+            // error is the stop itself, and the form may have no handle left to invoke on.
+            if (!_listening) return;
             if (lblStatusCon.InvokeRequired)
                 lblStatusCon.Invoke(new Action(() => lblStatusCon.Text = msg));
             else
@@ -518,7 +521,7 @@ namespace Visual_components
 
         private void Form1_FormClosed(object sender, FormClosedEventArgs e)
         {
-
+            stop_listening();
         }
 
         // Check License

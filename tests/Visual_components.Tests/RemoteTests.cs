@@ -57,6 +57,14 @@ namespace Visual_components.Tests
                                  Talk(l => { line.WriteLine(l); return line.ReadLine(); }, "PING", "PARAM:Polygon_MinArea=1.5", "DETECT"));
                     Assert.Equal(1.5m, app.Get<NumericUpDown>("numericUpDown2").Value);
                     Assert.Contains("\"Polygon_MinArea\": 1.5,", File.ReadAllText("vision_params.json"));
+
+                    // Closing the form closes the port; the thread blocked in ReadLine then ends
+                    // when the line wakes it, not answering through the closed form.
+                    var listener = app.Field<Thread>("_serialThread");
+                    app.Form.Close();
+                    Assert.False(app.Field<SerialPort>("_serialPort").IsOpen);
+                    line.WriteLine("PING");
+                    Assert.True(App.Pump(() => !listener.IsAlive, 5000));
                 }
                 finally { socat.Kill(); }
             });
