@@ -335,8 +335,8 @@ namespace Visual_components
             int w = mat.Cols;
             int h = mat.Rows;
             int stride = mat.Step;
-            // Copies Step bytes per row, not Cols*3, so row padding in the Mat is kept and the
-            // stride passed to Bitmap matches the data.
+            // Copies Step bytes per row, not Cols*3, so row padding in the Mat is kept and each
+            // row below is read from its own offset, y * stride.
             byte[] data = new byte[stride * h];
             Marshal.Copy(mat.DataPointer, data, 0, data.Length);
 
