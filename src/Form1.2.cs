@@ -262,10 +262,10 @@ namespace Visual_components
                 Invert = false,
                 CloseMm = 0.6,
                 OpenMm = 0.2,
-                MinAreaMm2 = (int)numericUpDown2.Value,
-                MaxAreaMm2 = (int)numericUpDown3.Value,
-                MinBoxMm = (int)numericUpDown5.Value,
-                MaxBoxMm = (int)numericUpDown4.Value
+                MinAreaMm2 = (double)numericUpDown2.Value,
+                MaxAreaMm2 = (double)numericUpDown3.Value,
+                MinBoxMm = (double)numericUpDown5.Value,
+                MaxBoxMm = (double)numericUpDown4.Value
             });
 
             _profiles.Add(new ComponentProfile()

@@ -412,11 +412,15 @@ namespace Visual_components
                     }
                     else
                     {
-                        // This branch reports NOK but leaves the result strings from the previous
-                        // run unchanged.
                         lblStatus.Text = "Edge(s) not found";
+                        lblPickXmm.Text = "X: -";
+                        lblPickYmm.Text = "Y: -";
                         lblOkNok.Text = "NOK";
                         lblOkNok.ForeColor = Color.Red;
+                        resultX = ("X:-");
+                        resultY = ("Y:-");
+                        resultD = ("Angle:-");
+                        resultF = ("NOK");
                     }
                     ShowMat(vis);
 
@@ -619,8 +623,14 @@ namespace Visual_components
                     {
                         lblStatus.Text = "Fiducial not found";
                         lblAngle.Text = "Angle: -";
+                        lblPickXmm.Text = "X: -";
+                        lblPickYmm.Text = "Y: -";
                         lblOkNok.Text = "NOK";
                         lblOkNok.ForeColor = Color.Red;
+                        resultX = ("X:-");
+                        resultY = ("Y:-");
+                        resultD = ("Angle:-");
+                        resultF = ("NOK");
                         ShowMat(vis);
                         return;
                     }

@@ -178,7 +178,7 @@ namespace Visual_components
                     _listenThread.IsBackground = true;
                     _listenThread.Start();
                 }
-                catch (UnauthorizedAccessException ex)
+                catch (SocketException ex)
                 {
                     MessageBox.Show($"The {tcpPort} has connection issue.\n{ex.Message}",
                                     "TCP connection error.",
@@ -255,19 +255,23 @@ namespace Visual_components
         {
             try
             {
-                _client = _tcpListener.AcceptTcpClient();
-                UpdateStatus("Client connected.");
-                using (NetworkStream stream = _client.GetStream())
-                using (StreamReader reader = new StreamReader(stream))
-                using (StreamWriter writer = new StreamWriter(stream) { AutoFlush = true })
+                // One client at a time; when it disconnects the next one is accepted.
+                while (_listening)
                 {
-                    string? line;
-                    while (_listening && (line = reader.ReadLine()) != null)
+                    _client = _tcpListener.AcceptTcpClient();
+                    UpdateStatus("Client connected.");
+                    using (NetworkStream stream = _client.GetStream())
+                    using (StreamReader reader = new StreamReader(stream))
+                    using (StreamWriter writer = new StreamWriter(stream) { AutoFlush = true })
                     {
-                        HandleCommand(line, writer.WriteLine);
+                        string? line;
+                        while (_listening && (line = reader.ReadLine()) != null)
+                        {
+                            HandleCommand(line, writer.WriteLine);
+                        }
                     }
+                    UpdateStatus("Client disconnected.");
                 }
-                UpdateStatus("Client disconnected.");
             }
             catch (Exception ex)
             {
@@ -409,6 +413,7 @@ namespace Visual_components
                 {
                     lblStatus.Text = $"Camera index {newIndex} not available!";
                     MessageBox.Show($"Camera index {newIndex} not available!", "Camera Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    tmp_VideoCapture.Dispose();
                     return;
                 }
                 tmp_VideoCapture.Set(CapProp.FrameWidth, ResolutionWidth);

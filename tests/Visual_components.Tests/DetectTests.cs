@@ -102,6 +102,7 @@ namespace Visual_components.Tests
                 Assert.Equal("Y: -6.000 mm", app.Text("lblPickYmm"));
                 app.Get<NumericUpDown>("numericUpDown8").Value = 5;
                 Detect(app, "Fiducial not found", "NOK");
+                Assert.Equal(("X: -", "Y: -", "NOK"), (app.Text("lblPickXmm"), app.Text("lblPickYmm"), app.Field<string>("resultF")));
             });
         }
 
@@ -118,6 +119,7 @@ namespace Visual_components.Tests
                 Assert.Equal("Y: -1.980 mm", app.Text("lblPickYmm"));
                 Scene.Save(g => Scene.Box(g, 1050, 600, 700, 1200));
                 Detect(app, "Edge(s) not found", "NOK");
+                Assert.Equal(("X: -", "Y: -", "NOK"), (app.Text("lblPickXmm"), app.Text("lblPickYmm"), app.Field<string>("resultF")));
             });
         }
 

@@ -31,6 +31,7 @@ namespace Visual_components.Tests
                 Assert.Contains("\"Edge_Vertical\": false", json);
                 Assert.Equal(string.Join("\n", sent) + "\n", app.Text("txtReceived"));
                 Assert.Equal(answers, app.Text("txtResult").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries));
+                Assert.Equal("PONG", Tcp(port, "PING").Single()); // the next client is served too
             });
         }
 
@@ -117,6 +118,17 @@ namespace Visual_components.Tests
                 Assert.True(Settings1.Default.EnableCon && !Settings1.Default.TCP && Settings1.Default.COMport == "/nonexistent/tty");
                 Assert.Equal("Serial port error", app.Dialogs.Last());
                 Refused(p2);
+
+                // A port another program listens on is reported, not thrown.
+                var taken = new TcpListener(IPAddress.Loopback, p1);
+                taken.Start();
+                try
+                {
+                    Set(true, true, p1);
+                    app.Click("button3");
+                    Assert.Equal("TCP connection error.", app.Dialogs.Last());
+                }
+                finally { taken.Stop(); }
             });
         }
 
