@@ -21,14 +21,14 @@ namespace Visual_components
             this.lblPickXmm = new System.Windows.Forms.Label();
             this.lblAngle = new System.Windows.Forms.Label();
             this.label1 = new System.Windows.Forms.Label();
-            this.numericUpDown1 = new System.Windows.Forms.NumericUpDown();
-            this.numericUpDown2 = new System.Windows.Forms.NumericUpDown();
+            this.numThreshold = new System.Windows.Forms.NumericUpDown();
+            this.numMinArea = new System.Windows.Forms.NumericUpDown();
             this.label2 = new System.Windows.Forms.Label();
-            this.numericUpDown3 = new System.Windows.Forms.NumericUpDown();
+            this.numMaxArea = new System.Windows.Forms.NumericUpDown();
             this.label3 = new System.Windows.Forms.Label();
-            this.numericUpDown4 = new System.Windows.Forms.NumericUpDown();
+            this.numMaxSize = new System.Windows.Forms.NumericUpDown();
             this.label4 = new System.Windows.Forms.Label();
-            this.numericUpDown5 = new System.Windows.Forms.NumericUpDown();
+            this.numMinSize = new System.Windows.Forms.NumericUpDown();
             this.label5 = new System.Windows.Forms.Label();
             this.chkCrosshair = new System.Windows.Forms.CheckBox();
             this.chkGrayCompareEnable = new System.Windows.Forms.CheckBox();
@@ -41,16 +41,16 @@ namespace Visual_components
             this.label6 = new System.Windows.Forms.Label();
             this.numMaxCandidates = new System.Windows.Forms.NumericUpDown();
             this.groupBox3 = new System.Windows.Forms.GroupBox();
-            this.checkBox3 = new System.Windows.Forms.CheckBox();
+            this.chkFiducialInvert = new System.Windows.Forms.CheckBox();
             this.label8 = new System.Windows.Forms.Label();
-            this.numericUpDown7 = new System.Windows.Forms.NumericUpDown();
-            this.numericUpDown8 = new System.Windows.Forms.NumericUpDown();
+            this.numFiducialThreshold = new System.Windows.Forms.NumericUpDown();
+            this.numFiducialRoiX = new System.Windows.Forms.NumericUpDown();
             this.label9 = new System.Windows.Forms.Label();
             this.label10 = new System.Windows.Forms.Label();
-            this.numericUpDown9 = new System.Windows.Forms.NumericUpDown();
-            this.numericUpDown10 = new System.Windows.Forms.NumericUpDown();
+            this.numFiducialRoiY = new System.Windows.Forms.NumericUpDown();
+            this.numFiducialMaxSize = new System.Windows.Forms.NumericUpDown();
             this.label11 = new System.Windows.Forms.Label();
-            this.numericUpDown11 = new System.Windows.Forms.NumericUpDown();
+            this.numFiducialMinSize = new System.Windows.Forms.NumericUpDown();
             this.label12 = new System.Windows.Forms.Label();
             this.groupBox4 = new System.Windows.Forms.GroupBox();
             this.lblCannyLow = new System.Windows.Forms.Label();
@@ -87,9 +87,9 @@ namespace Visual_components
             this.chkFiducialGrayEnable = new System.Windows.Forms.CheckBox();
             this.numFiducialGrayMax = new System.Windows.Forms.NumericUpDown();
             this.lblOkNok = new System.Windows.Forms.Label();
-            this.button1 = new System.Windows.Forms.Button();
-            this.button2 = new System.Windows.Forms.Button();
-            this.button3 = new System.Windows.Forms.Button();
+            this.btnSaveParams = new System.Windows.Forms.Button();
+            this.btnLoadParams = new System.Windows.Forms.Button();
+            this.btnCommSettings = new System.Windows.Forms.Button();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
             this.txtParams = new System.Windows.Forms.TextBox();
             this.label15 = new System.Windows.Forms.Label();
@@ -98,32 +98,32 @@ namespace Visual_components
             this.txtResult = new System.Windows.Forms.TextBox();
             this.label16 = new System.Windows.Forms.Label();
             this.lblStatusCon = new System.Windows.Forms.Label();
-            this.button4 = new System.Windows.Forms.Button();
+            this.btnDefaultParams = new System.Windows.Forms.Button();
             this.numericUpDownCameraIndex = new System.Windows.Forms.NumericUpDown();
             this.label17 = new System.Windows.Forms.Label();
-            this.button5 = new System.Windows.Forms.Button();
+            this.btnCameraProfiles = new System.Windows.Forms.Button();
             this.panel5 = new System.Windows.Forms.Panel();
-            this.checkBox1 = new System.Windows.Forms.CheckBox();
+            this.chkHideControls = new System.Windows.Forms.CheckBox();
             this.panel6 = new System.Windows.Forms.Panel();
             this.btnLicensing = new System.Windows.Forms.Button();
             this.lblLicenceInfo = new System.Windows.Forms.Label();
             this.panel7 = new System.Windows.Forms.Panel();
-            this.button6 = new System.Windows.Forms.Button();
+            this.btnSnapOnly = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
             this.panelTop.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown1)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown2)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown3)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown4)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown5)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numThreshold)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numMinArea)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numMaxArea)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numMaxSize)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numMinSize)).BeginInit();
             this.groupBox2.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.numMaxCandidates)).BeginInit();
             this.groupBox3.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown7)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown8)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown9)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown10)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown11)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numFiducialThreshold)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numFiducialRoiX)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numFiducialRoiY)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numFiducialMaxSize)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numFiducialMinSize)).BeginInit();
             this.groupBox4.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.numCannyLow)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.numCannyHigh)).BeginInit();
@@ -161,7 +161,7 @@ namespace Visual_components
             // 
             // panelTop
             // 
-            this.panelTop.Controls.Add(this.button6);
+            this.panelTop.Controls.Add(this.btnSnapOnly);
             this.panelTop.Controls.Add(this.btnSnap);
             this.panelTop.Controls.Add(this.btnCalibrate);
             this.panelTop.Controls.Add(this.btnMeasureDistance);
@@ -169,8 +169,8 @@ namespace Visual_components
             this.panelTop.Controls.Add(this.chkCrosshair);
             this.panelTop.Controls.Add(this.label17);
             this.panelTop.Controls.Add(this.numericUpDownCameraIndex);
-            this.panelTop.Controls.Add(this.button5);
-            this.panelTop.Controls.Add(this.checkBox1);
+            this.panelTop.Controls.Add(this.btnCameraProfiles);
+            this.panelTop.Controls.Add(this.chkHideControls);
             this.panelTop.Controls.Add(this.lblStatus);
             this.panelTop.Dock = System.Windows.Forms.DockStyle.Top;
             this.panelTop.Location = new System.Drawing.Point(0, 0);
@@ -246,27 +246,27 @@ namespace Visual_components
             this.label1.TabIndex = 0;
             this.label1.Text = "Threshold:";
             // 
-            // numericUpDown1
+            // numThreshold
             // 
-            this.numericUpDown1.Location = new System.Drawing.Point(135, 25);
-            this.numericUpDown1.Maximum = new decimal(new int[] { 254, 0, 0, 0});
-            this.numericUpDown1.Minimum = new decimal(new int[] { 1, 0, 0, 0});
-            this.numericUpDown1.Name = "numericUpDown1";
-            this.numericUpDown1.Size = new System.Drawing.Size(90, 23);
-            this.numericUpDown1.TabIndex = 1;
-            this.numericUpDown1.Value = new decimal(new int[] { 140, 0, 0, 0});
-            this.numericUpDown1.ValueChanged += new System.EventHandler(this.numericUpDown1_ValueChanged);
+            this.numThreshold.Location = new System.Drawing.Point(135, 25);
+            this.numThreshold.Maximum = new decimal(new int[] { 254, 0, 0, 0});
+            this.numThreshold.Minimum = new decimal(new int[] { 1, 0, 0, 0});
+            this.numThreshold.Name = "numThreshold";
+            this.numThreshold.Size = new System.Drawing.Size(90, 23);
+            this.numThreshold.TabIndex = 1;
+            this.numThreshold.Value = new decimal(new int[] { 140, 0, 0, 0});
+            this.numThreshold.ValueChanged += new System.EventHandler(this.numThreshold_ValueChanged);
             // 
-            // numericUpDown2
+            // numMinArea
             // 
-            this.numericUpDown2.DecimalPlaces = 1;
-            this.numericUpDown2.Location = new System.Drawing.Point(135, 55);
-            this.numericUpDown2.Maximum = new decimal(new int[] { 10000, 0, 0, 0});
-            this.numericUpDown2.Minimum = new decimal(new int[] { 1, 0, 0, 65536});
-            this.numericUpDown2.Name = "numericUpDown2";
-            this.numericUpDown2.Size = new System.Drawing.Size(90, 23);
-            this.numericUpDown2.TabIndex = 3;
-            this.numericUpDown2.Value = new decimal(new int[] { 20, 0, 0, 0});
+            this.numMinArea.DecimalPlaces = 1;
+            this.numMinArea.Location = new System.Drawing.Point(135, 55);
+            this.numMinArea.Maximum = new decimal(new int[] { 10000, 0, 0, 0});
+            this.numMinArea.Minimum = new decimal(new int[] { 1, 0, 0, 65536});
+            this.numMinArea.Name = "numMinArea";
+            this.numMinArea.Size = new System.Drawing.Size(90, 23);
+            this.numMinArea.TabIndex = 3;
+            this.numMinArea.Value = new decimal(new int[] { 20, 0, 0, 0});
             // 
             // label2
             // 
@@ -276,16 +276,16 @@ namespace Visual_components
             this.label2.TabIndex = 2;
             this.label2.Text = "Min area (mm²):";
             // 
-            // numericUpDown3
+            // numMaxArea
             // 
-            this.numericUpDown3.DecimalPlaces = 1;
-            this.numericUpDown3.Location = new System.Drawing.Point(135, 85);
-            this.numericUpDown3.Maximum = new decimal(new int[] { 10000, 0, 0, 0});
-            this.numericUpDown3.Minimum = new decimal(new int[] { 1, 0, 0, 65536});
-            this.numericUpDown3.Name = "numericUpDown3";
-            this.numericUpDown3.Size = new System.Drawing.Size(90, 23);
-            this.numericUpDown3.TabIndex = 5;
-            this.numericUpDown3.Value = new decimal(new int[] { 90, 0, 0, 0});
+            this.numMaxArea.DecimalPlaces = 1;
+            this.numMaxArea.Location = new System.Drawing.Point(135, 85);
+            this.numMaxArea.Maximum = new decimal(new int[] { 10000, 0, 0, 0});
+            this.numMaxArea.Minimum = new decimal(new int[] { 1, 0, 0, 65536});
+            this.numMaxArea.Name = "numMaxArea";
+            this.numMaxArea.Size = new System.Drawing.Size(90, 23);
+            this.numMaxArea.TabIndex = 5;
+            this.numMaxArea.Value = new decimal(new int[] { 90, 0, 0, 0});
             // 
             // label3
             // 
@@ -295,16 +295,16 @@ namespace Visual_components
             this.label3.TabIndex = 4;
             this.label3.Text = "Max area (mm²):";
             // 
-            // numericUpDown4
+            // numMaxSize
             // 
-            this.numericUpDown4.DecimalPlaces = 1;
-            this.numericUpDown4.Location = new System.Drawing.Point(135, 145);
-            this.numericUpDown4.Maximum = new decimal(new int[] { 50000, 0, 0, 0});
-            this.numericUpDown4.Minimum = new decimal(new int[] { 1, 0, 0, 65536});
-            this.numericUpDown4.Name = "numericUpDown4";
-            this.numericUpDown4.Size = new System.Drawing.Size(90, 23);
-            this.numericUpDown4.TabIndex = 9;
-            this.numericUpDown4.Value = new decimal(new int[] { 20, 0, 0, 0});
+            this.numMaxSize.DecimalPlaces = 1;
+            this.numMaxSize.Location = new System.Drawing.Point(135, 145);
+            this.numMaxSize.Maximum = new decimal(new int[] { 50000, 0, 0, 0});
+            this.numMaxSize.Minimum = new decimal(new int[] { 1, 0, 0, 65536});
+            this.numMaxSize.Name = "numMaxSize";
+            this.numMaxSize.Size = new System.Drawing.Size(90, 23);
+            this.numMaxSize.TabIndex = 9;
+            this.numMaxSize.Value = new decimal(new int[] { 20, 0, 0, 0});
             // 
             // label4
             // 
@@ -314,16 +314,16 @@ namespace Visual_components
             this.label4.TabIndex = 8;
             this.label4.Text = "Max size (mm):";
             // 
-            // numericUpDown5
+            // numMinSize
             // 
-            this.numericUpDown5.DecimalPlaces = 1;
-            this.numericUpDown5.Location = new System.Drawing.Point(135, 115);
-            this.numericUpDown5.Maximum = new decimal(new int[] { 1000, 0, 0, 0});
-            this.numericUpDown5.Minimum = new decimal(new int[] { 1, 0, 0, 65536});
-            this.numericUpDown5.Name = "numericUpDown5";
-            this.numericUpDown5.Size = new System.Drawing.Size(90, 23);
-            this.numericUpDown5.TabIndex = 7;
-            this.numericUpDown5.Value = new decimal(new int[] { 5, 0, 0, 0});
+            this.numMinSize.DecimalPlaces = 1;
+            this.numMinSize.Location = new System.Drawing.Point(135, 115);
+            this.numMinSize.Maximum = new decimal(new int[] { 1000, 0, 0, 0});
+            this.numMinSize.Minimum = new decimal(new int[] { 1, 0, 0, 65536});
+            this.numMinSize.Name = "numMinSize";
+            this.numMinSize.Size = new System.Drawing.Size(90, 23);
+            this.numMinSize.TabIndex = 7;
+            this.numMinSize.Value = new decimal(new int[] { 5, 0, 0, 0});
             // 
             // label5
             // 
@@ -392,15 +392,15 @@ namespace Visual_components
             // groupBox2
             // 
             this.groupBox2.Controls.Add(this.label1);
-            this.groupBox2.Controls.Add(this.numericUpDown1);
+            this.groupBox2.Controls.Add(this.numThreshold);
             this.groupBox2.Controls.Add(this.label2);
-            this.groupBox2.Controls.Add(this.numericUpDown2);
+            this.groupBox2.Controls.Add(this.numMinArea);
             this.groupBox2.Controls.Add(this.label3);
-            this.groupBox2.Controls.Add(this.numericUpDown3);
+            this.groupBox2.Controls.Add(this.numMaxArea);
             this.groupBox2.Controls.Add(this.label5);
-            this.groupBox2.Controls.Add(this.numericUpDown5);
+            this.groupBox2.Controls.Add(this.numMinSize);
             this.groupBox2.Controls.Add(this.label4);
-            this.groupBox2.Controls.Add(this.numericUpDown4);
+            this.groupBox2.Controls.Add(this.numMaxSize);
             this.groupBox2.Controls.Add(this.label6);
             this.groupBox2.Controls.Add(this.numMaxCandidates);
             this.groupBox2.Controls.Add(this.chkInvert);
@@ -447,17 +447,17 @@ namespace Visual_components
             // 
             // groupBox3
             // 
-            this.groupBox3.Controls.Add(this.checkBox3);
+            this.groupBox3.Controls.Add(this.chkFiducialInvert);
             this.groupBox3.Controls.Add(this.label8);
-            this.groupBox3.Controls.Add(this.numericUpDown7);
+            this.groupBox3.Controls.Add(this.numFiducialThreshold);
             this.groupBox3.Controls.Add(this.label9);
-            this.groupBox3.Controls.Add(this.numericUpDown8);
+            this.groupBox3.Controls.Add(this.numFiducialRoiX);
             this.groupBox3.Controls.Add(this.label10);
-            this.groupBox3.Controls.Add(this.numericUpDown9);
+            this.groupBox3.Controls.Add(this.numFiducialRoiY);
             this.groupBox3.Controls.Add(this.label11);
-            this.groupBox3.Controls.Add(this.numericUpDown11);
+            this.groupBox3.Controls.Add(this.numFiducialMinSize);
             this.groupBox3.Controls.Add(this.label12);
-            this.groupBox3.Controls.Add(this.numericUpDown10);
+            this.groupBox3.Controls.Add(this.numFiducialMaxSize);
             this.groupBox3.Controls.Add(this.panel4);
             this.groupBox3.Location = new System.Drawing.Point(5, 34);
             this.groupBox3.Name = "groupBox3";
@@ -466,13 +466,13 @@ namespace Visual_components
             this.groupBox3.Text = "Fiducial";
             this.groupBox3.Visible = false;
             // 
-            // checkBox3
+            // chkFiducialInvert
             // 
-            this.checkBox3.Location = new System.Drawing.Point(10, 25);
-            this.checkBox3.Name = "checkBox3";
-            this.checkBox3.Size = new System.Drawing.Size(100, 24);
-            this.checkBox3.TabIndex = 0;
-            this.checkBox3.Text = "Invert";
+            this.chkFiducialInvert.Location = new System.Drawing.Point(10, 25);
+            this.chkFiducialInvert.Name = "chkFiducialInvert";
+            this.chkFiducialInvert.Size = new System.Drawing.Size(100, 24);
+            this.chkFiducialInvert.TabIndex = 0;
+            this.chkFiducialInvert.Text = "Invert";
             // 
             // label8
             // 
@@ -482,27 +482,27 @@ namespace Visual_components
             this.label8.TabIndex = 1;
             this.label8.Text = "Threshold:";
             // 
-            // numericUpDown7
+            // numFiducialThreshold
             // 
-            this.numericUpDown7.Location = new System.Drawing.Point(135, 55);
-            this.numericUpDown7.Maximum = new decimal(new int[] { 254, 0, 0, 0});
-            this.numericUpDown7.Minimum = new decimal(new int[] { 1, 0, 0, 0});
-            this.numericUpDown7.Name = "numericUpDown7";
-            this.numericUpDown7.Size = new System.Drawing.Size(90, 23);
-            this.numericUpDown7.TabIndex = 2;
-            this.numericUpDown7.Value = new decimal(new int[] { 140, 0, 0, 0});
+            this.numFiducialThreshold.Location = new System.Drawing.Point(135, 55);
+            this.numFiducialThreshold.Maximum = new decimal(new int[] { 254, 0, 0, 0});
+            this.numFiducialThreshold.Minimum = new decimal(new int[] { 1, 0, 0, 0});
+            this.numFiducialThreshold.Name = "numFiducialThreshold";
+            this.numFiducialThreshold.Size = new System.Drawing.Size(90, 23);
+            this.numFiducialThreshold.TabIndex = 2;
+            this.numFiducialThreshold.Value = new decimal(new int[] { 140, 0, 0, 0});
             // 
-            // numericUpDown8
+            // numFiducialRoiX
             // 
-            this.numericUpDown8.DecimalPlaces = 1;
-            this.numericUpDown8.Increment = new decimal(new int[] { 1, 0, 0, 65536});
-            this.numericUpDown8.Location = new System.Drawing.Point(135, 85);
-            this.numericUpDown8.Maximum = new decimal(new int[] { 100, 0, 0, 0});
-            this.numericUpDown8.Minimum = new decimal(new int[] { 1, 0, 0, 65536});
-            this.numericUpDown8.Name = "numericUpDown8";
-            this.numericUpDown8.Size = new System.Drawing.Size(90, 23);
-            this.numericUpDown8.TabIndex = 4;
-            this.numericUpDown8.Value = new decimal(new int[] { 20, 0, 0, 0});
+            this.numFiducialRoiX.DecimalPlaces = 1;
+            this.numFiducialRoiX.Increment = new decimal(new int[] { 1, 0, 0, 65536});
+            this.numFiducialRoiX.Location = new System.Drawing.Point(135, 85);
+            this.numFiducialRoiX.Maximum = new decimal(new int[] { 100, 0, 0, 0});
+            this.numFiducialRoiX.Minimum = new decimal(new int[] { 1, 0, 0, 65536});
+            this.numFiducialRoiX.Name = "numFiducialRoiX";
+            this.numFiducialRoiX.Size = new System.Drawing.Size(90, 23);
+            this.numFiducialRoiX.TabIndex = 4;
+            this.numFiducialRoiX.Value = new decimal(new int[] { 20, 0, 0, 0});
             // 
             // label9
             // 
@@ -520,29 +520,29 @@ namespace Visual_components
             this.label10.TabIndex = 5;
             this.label10.Text = "ROI Y (mm):";
             // 
-            // numericUpDown9
+            // numFiducialRoiY
             // 
-            this.numericUpDown9.DecimalPlaces = 1;
-            this.numericUpDown9.Increment = new decimal(new int[] { 1, 0, 0, 65536});
-            this.numericUpDown9.Location = new System.Drawing.Point(135, 115);
-            this.numericUpDown9.Maximum = new decimal(new int[] { 100, 0, 0, 0});
-            this.numericUpDown9.Minimum = new decimal(new int[] { 1, 0, 0, 65536});
-            this.numericUpDown9.Name = "numericUpDown9";
-            this.numericUpDown9.Size = new System.Drawing.Size(90, 23);
-            this.numericUpDown9.TabIndex = 6;
-            this.numericUpDown9.Value = new decimal(new int[] { 20, 0, 0, 0});
+            this.numFiducialRoiY.DecimalPlaces = 1;
+            this.numFiducialRoiY.Increment = new decimal(new int[] { 1, 0, 0, 65536});
+            this.numFiducialRoiY.Location = new System.Drawing.Point(135, 115);
+            this.numFiducialRoiY.Maximum = new decimal(new int[] { 100, 0, 0, 0});
+            this.numFiducialRoiY.Minimum = new decimal(new int[] { 1, 0, 0, 65536});
+            this.numFiducialRoiY.Name = "numFiducialRoiY";
+            this.numFiducialRoiY.Size = new System.Drawing.Size(90, 23);
+            this.numFiducialRoiY.TabIndex = 6;
+            this.numFiducialRoiY.Value = new decimal(new int[] { 20, 0, 0, 0});
             // 
-            // numericUpDown10
+            // numFiducialMaxSize
             // 
-            this.numericUpDown10.DecimalPlaces = 2;
-            this.numericUpDown10.Increment = new decimal(new int[] { 1, 0, 0, 131072});
-            this.numericUpDown10.Location = new System.Drawing.Point(135, 175);
-            this.numericUpDown10.Maximum = new decimal(new int[] { 100, 0, 0, 0});
-            this.numericUpDown10.Minimum = new decimal(new int[] { 1, 0, 0, 131072});
-            this.numericUpDown10.Name = "numericUpDown10";
-            this.numericUpDown10.Size = new System.Drawing.Size(90, 23);
-            this.numericUpDown10.TabIndex = 10;
-            this.numericUpDown10.Value = new decimal(new int[] { 6, 0, 0, 0});
+            this.numFiducialMaxSize.DecimalPlaces = 2;
+            this.numFiducialMaxSize.Increment = new decimal(new int[] { 1, 0, 0, 131072});
+            this.numFiducialMaxSize.Location = new System.Drawing.Point(135, 175);
+            this.numFiducialMaxSize.Maximum = new decimal(new int[] { 100, 0, 0, 0});
+            this.numFiducialMaxSize.Minimum = new decimal(new int[] { 1, 0, 0, 131072});
+            this.numFiducialMaxSize.Name = "numFiducialMaxSize";
+            this.numFiducialMaxSize.Size = new System.Drawing.Size(90, 23);
+            this.numFiducialMaxSize.TabIndex = 10;
+            this.numFiducialMaxSize.Value = new decimal(new int[] { 6, 0, 0, 0});
             // 
             // label11
             // 
@@ -552,17 +552,17 @@ namespace Visual_components
             this.label11.TabIndex = 7;
             this.label11.Text = "Min size (mm):";
             // 
-            // numericUpDown11
+            // numFiducialMinSize
             // 
-            this.numericUpDown11.DecimalPlaces = 2;
-            this.numericUpDown11.Increment = new decimal(new int[] { 1, 0, 0, 131072});
-            this.numericUpDown11.Location = new System.Drawing.Point(135, 145);
-            this.numericUpDown11.Maximum = new decimal(new int[] { 100, 0, 0, 0});
-            this.numericUpDown11.Minimum = new decimal(new int[] { 1, 0, 0, 131072});
-            this.numericUpDown11.Name = "numericUpDown11";
-            this.numericUpDown11.Size = new System.Drawing.Size(90, 23);
-            this.numericUpDown11.TabIndex = 8;
-            this.numericUpDown11.Value = new decimal(new int[] { 1, 0, 0, 0});
+            this.numFiducialMinSize.DecimalPlaces = 2;
+            this.numFiducialMinSize.Increment = new decimal(new int[] { 1, 0, 0, 131072});
+            this.numFiducialMinSize.Location = new System.Drawing.Point(135, 145);
+            this.numFiducialMinSize.Maximum = new decimal(new int[] { 100, 0, 0, 0});
+            this.numFiducialMinSize.Minimum = new decimal(new int[] { 1, 0, 0, 131072});
+            this.numFiducialMinSize.Name = "numFiducialMinSize";
+            this.numFiducialMinSize.Size = new System.Drawing.Size(90, 23);
+            this.numFiducialMinSize.TabIndex = 8;
+            this.numFiducialMinSize.Value = new decimal(new int[] { 1, 0, 0, 0});
             // 
             // label12
             // 
@@ -901,36 +901,36 @@ namespace Visual_components
             this.lblOkNok.TabIndex = 7;
             this.lblOkNok.Text = "-";
             // 
-            // button1
+            // btnSaveParams
             // 
-            this.button1.Location = new System.Drawing.Point(10, 450);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(150, 30);
-            this.button1.TabIndex = 8;
-            this.button1.Text = "Save parameters";
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.btnSaveParams.Location = new System.Drawing.Point(10, 450);
+            this.btnSaveParams.Name = "btnSaveParams";
+            this.btnSaveParams.Size = new System.Drawing.Size(150, 30);
+            this.btnSaveParams.TabIndex = 8;
+            this.btnSaveParams.Text = "Save parameters";
+            this.btnSaveParams.Click += new System.EventHandler(this.btnSaveParams_Click);
             // 
-            // button2
+            // btnLoadParams
             // 
-            this.button2.Location = new System.Drawing.Point(170, 450);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(150, 30);
-            this.button2.TabIndex = 9;
-            this.button2.Text = "Load parameters";
-            this.button2.Click += new System.EventHandler(this.button2_Click);
+            this.btnLoadParams.Location = new System.Drawing.Point(170, 450);
+            this.btnLoadParams.Name = "btnLoadParams";
+            this.btnLoadParams.Size = new System.Drawing.Size(150, 30);
+            this.btnLoadParams.TabIndex = 9;
+            this.btnLoadParams.Text = "Load parameters";
+            this.btnLoadParams.Click += new System.EventHandler(this.btnLoadParams_Click);
             // 
-            // button3
+            // btnCommSettings
             // 
-            this.button3.Location = new System.Drawing.Point(10, 22);
-            this.button3.Name = "button3";
-            this.button3.Size = new System.Drawing.Size(90, 30);
-            this.button3.TabIndex = 0;
-            this.button3.Text = "Settings";
-            this.button3.Click += new System.EventHandler(this.button3_Click);
+            this.btnCommSettings.Location = new System.Drawing.Point(10, 22);
+            this.btnCommSettings.Name = "btnCommSettings";
+            this.btnCommSettings.Size = new System.Drawing.Size(90, 30);
+            this.btnCommSettings.TabIndex = 0;
+            this.btnCommSettings.Text = "Settings";
+            this.btnCommSettings.Click += new System.EventHandler(this.btnCommSettings_Click);
             // 
             // groupBox1
             // 
-            this.groupBox1.Controls.Add(this.button3);
+            this.groupBox1.Controls.Add(this.btnCommSettings);
             this.groupBox1.Controls.Add(this.lblStatusCon);
             this.groupBox1.Controls.Add(this.label15);
             this.groupBox1.Controls.Add(this.txtParams);
@@ -1004,14 +1004,14 @@ namespace Visual_components
             this.lblStatusCon.TabIndex = 1;
             this.lblStatusCon.Text = "No listening for TCP/RS232.";
             // 
-            // button4
+            // btnDefaultParams
             // 
-            this.button4.Location = new System.Drawing.Point(330, 450);
-            this.button4.Name = "button4";
-            this.button4.Size = new System.Drawing.Size(150, 30);
-            this.button4.TabIndex = 10;
-            this.button4.Text = "Default parameters";
-            this.button4.Click += new System.EventHandler(this.button4_Click);
+            this.btnDefaultParams.Location = new System.Drawing.Point(330, 450);
+            this.btnDefaultParams.Name = "btnDefaultParams";
+            this.btnDefaultParams.Size = new System.Drawing.Size(150, 30);
+            this.btnDefaultParams.TabIndex = 10;
+            this.btnDefaultParams.Text = "Default parameters";
+            this.btnDefaultParams.Click += new System.EventHandler(this.btnDefaultParams_Click);
             // 
             // numericUpDownCameraIndex
             // 
@@ -1030,14 +1030,14 @@ namespace Visual_components
             this.label17.TabIndex = 6;
             this.label17.Text = "Camera index:";
             // 
-            // button5
+            // btnCameraProfiles
             // 
-            this.button5.Location = new System.Drawing.Point(830, 8);
-            this.button5.Name = "button5";
-            this.button5.Size = new System.Drawing.Size(115, 30);
-            this.button5.TabIndex = 8;
-            this.button5.Text = "Camera profiles";
-            this.button5.Click += new System.EventHandler(this.button5_Click);
+            this.btnCameraProfiles.Location = new System.Drawing.Point(830, 8);
+            this.btnCameraProfiles.Name = "btnCameraProfiles";
+            this.btnCameraProfiles.Size = new System.Drawing.Size(115, 30);
+            this.btnCameraProfiles.TabIndex = 8;
+            this.btnCameraProfiles.Text = "Camera profiles";
+            this.btnCameraProfiles.Click += new System.EventHandler(this.btnCameraProfiles_Click);
             // 
             // panel5
             // 
@@ -1049,23 +1049,23 @@ namespace Visual_components
             this.panel5.Controls.Add(this.lblPickYmm);
             this.panel5.Controls.Add(this.lblAngle);
             this.panel5.Controls.Add(this.lblOkNok);
-            this.panel5.Controls.Add(this.button1);
-            this.panel5.Controls.Add(this.button2);
-            this.panel5.Controls.Add(this.button4);
+            this.panel5.Controls.Add(this.btnSaveParams);
+            this.panel5.Controls.Add(this.btnLoadParams);
+            this.panel5.Controls.Add(this.btnDefaultParams);
             this.panel5.Dock = System.Windows.Forms.DockStyle.Right;
             this.panel5.Location = new System.Drawing.Point(890, 45);
             this.panel5.Name = "panel5";
             this.panel5.Size = new System.Drawing.Size(510, 815);
             this.panel5.TabIndex = 2;
             // 
-            // checkBox1
+            // chkHideControls
             // 
-            this.checkBox1.Location = new System.Drawing.Point(957, 11);
-            this.checkBox1.Name = "checkBox1";
-            this.checkBox1.Size = new System.Drawing.Size(105, 24);
-            this.checkBox1.TabIndex = 9;
-            this.checkBox1.Text = "Hide controls";
-            this.checkBox1.CheckedChanged += new System.EventHandler(this.checkBox1_CheckedChanged);
+            this.chkHideControls.Location = new System.Drawing.Point(957, 11);
+            this.chkHideControls.Name = "chkHideControls";
+            this.chkHideControls.Size = new System.Drawing.Size(105, 24);
+            this.chkHideControls.TabIndex = 9;
+            this.chkHideControls.Text = "Hide controls";
+            this.chkHideControls.CheckedChanged += new System.EventHandler(this.chkHideControls_CheckedChanged);
             // 
             // panel6
             // 
@@ -1105,14 +1105,14 @@ namespace Visual_components
             this.panel7.Size = new System.Drawing.Size(890, 515);
             this.panel7.TabIndex = 0;
             // 
-            // button6
+            // btnSnapOnly
             // 
-            this.button6.Location = new System.Drawing.Point(8, 8);
-            this.button6.Name = "button6";
-            this.button6.Size = new System.Drawing.Size(75, 30);
-            this.button6.TabIndex = 0;
-            this.button6.Text = "Snap";
-            this.button6.Click += new System.EventHandler(this.button6_Click);
+            this.btnSnapOnly.Location = new System.Drawing.Point(8, 8);
+            this.btnSnapOnly.Name = "btnSnapOnly";
+            this.btnSnapOnly.Size = new System.Drawing.Size(75, 30);
+            this.btnSnapOnly.TabIndex = 0;
+            this.btnSnapOnly.Text = "Snap";
+            this.btnSnapOnly.Click += new System.EventHandler(this.btnSnapOnly_Click);
             // 
             // Form1
             // 
@@ -1132,19 +1132,19 @@ namespace Visual_components
             ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
             this.panelTop.ResumeLayout(false);
             this.panelTop.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown1)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown2)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown3)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown4)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown5)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numThreshold)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numMinArea)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numMaxArea)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numMaxSize)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numMinSize)).EndInit();
             this.groupBox2.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.numMaxCandidates)).EndInit();
             this.groupBox3.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown7)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown8)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown9)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown10)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.numericUpDown11)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numFiducialThreshold)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numFiducialRoiX)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numFiducialRoiY)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numFiducialMaxSize)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.numFiducialMinSize)).EndInit();
             this.groupBox4.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.numCannyLow)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.numCannyHigh)).EndInit();

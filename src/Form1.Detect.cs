@@ -581,8 +581,8 @@ namespace Visual_components
                 if (profile.Name == "Fiducial")
                 {
                     // Fiducial selection ROI in pixel space
-                    var roi = CenterRoiPx((double)numericUpDown8.Value,
-                              (double)numericUpDown9.Value);
+                    var roi = CenterRoiPx((double)numFiducialRoiX.Value,
+                              (double)numFiducialRoiY.Value);
                     // The fiducial uses its own ROI size fields, separate from the corner and edge
                     // ROI.
                     CvInvoke.Rectangle(vis, roi, new MCvScalar(0, 255, 255), 2);

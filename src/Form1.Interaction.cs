@@ -422,7 +422,7 @@ namespace Visual_components
 
         }
 
-        private void numericUpDown1_ValueChanged(object sender, EventArgs e)
+        private void numThreshold_ValueChanged(object sender, EventArgs e)
         {
 
         }
@@ -563,7 +563,7 @@ namespace Visual_components
             }
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void btnSaveParams_Click(object sender, EventArgs e)
         {
             DialogResult result = MessageBox.Show(
     "Are you sure you want to save the parameters?",
@@ -580,19 +580,17 @@ namespace Visual_components
 
         void save_UI_to_Json()
         {
-            // The numbered controls map to fields by position, not by number order: numericUpDown5
-            // holds the min size and numericUpDown4 the max, likewise 11 and 10 for the fiducial.
             VisionParams vision= new VisionParams
             {
                 CAMERA_INDEX = (int)numericUpDownCameraIndex.Value,
                 OBJECT_TYPE = cmbPartType.SelectedItem?.ToString(),
 
                 Polygon_Invert = chkInvert.Checked,
-                Polygon_Threshold = (int)numericUpDown1.Value,
-                Polygon_MinArea   = (double)numericUpDown2.Value,
-                Polygon_MaxArea   = (double)numericUpDown3.Value,
-                Polygon_MinSize   = (double)numericUpDown5.Value,
-                Polygon_MaxSize = (double)numericUpDown4.Value,
+                Polygon_Threshold = (int)numThreshold.Value,
+                Polygon_MinArea   = (double)numMinArea.Value,
+                Polygon_MaxArea   = (double)numMaxArea.Value,
+                Polygon_MinSize   = (double)numMinSize.Value,
+                Polygon_MaxSize = (double)numMaxSize.Value,
 
                 Polygon_MaxObjectNr = (double)numMaxCandidates.Value,
                 Polygon_CompareUpDown = chkGrayCompareEnable.Checked,
@@ -603,12 +601,12 @@ namespace Visual_components
                 Polygon_GrayScaleMax = (int)numericGrayscaleMax.Value,
                 Polygon_ShowAngles = chk_angle.Checked,
  
-                Fiducial_Invert = checkBox3.Checked,
-                Fiducial_Threshold   = (int)numericUpDown7.Value,
-                Fiducial_ROIX        = (double)numericUpDown8.Value,
-                Fiducial_ROIY        = (double)numericUpDown9.Value,
-                Fiducial_MinSize     = (double)numericUpDown11.Value,
-                Fiducial_MaxSize = (double)numericUpDown10.Value,
+                Fiducial_Invert = chkFiducialInvert.Checked,
+                Fiducial_Threshold   = (int)numFiducialThreshold.Value,
+                Fiducial_ROIX        = (double)numFiducialRoiX.Value,
+                Fiducial_ROIY        = (double)numFiducialRoiY.Value,
+                Fiducial_MinSize     = (double)numFiducialMinSize.Value,
+                Fiducial_MaxSize = (double)numFiducialMaxSize.Value,
                 Fiducial_GrayScale    = chkFiducialGrayEnable.Checked,
                 Fiducial_GrayScaleMin = (int)numFiducialGrayMin.Value,
                 Fiducial_GrayScaleMax= (int)numFiducialGrayMax.Value,
@@ -627,7 +625,7 @@ namespace Visual_components
             SaveParams(vision, "vision_params.json");
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void btnLoadParams_Click(object sender, EventArgs e)
         {
             DialogResult result = MessageBox.Show(
     "Are you sure you want to load the saved parameters?",
@@ -651,11 +649,11 @@ namespace Visual_components
             cmbPartType.Text = myParams.OBJECT_TYPE;
 
             chkInvert.Checked = myParams.Polygon_Invert;
-            numericUpDown1.Value = myParams.Polygon_Threshold;
-            numericUpDown2.Value = (decimal)myParams.Polygon_MinArea;
-            numericUpDown3.Value = (decimal)myParams.Polygon_MaxArea;
-            numericUpDown5.Value = (decimal)myParams.Polygon_MinSize;
-            numericUpDown4.Value = (decimal)myParams.Polygon_MaxSize;
+            numThreshold.Value = myParams.Polygon_Threshold;
+            numMinArea.Value = (decimal)myParams.Polygon_MinArea;
+            numMaxArea.Value = (decimal)myParams.Polygon_MaxArea;
+            numMinSize.Value = (decimal)myParams.Polygon_MinSize;
+            numMaxSize.Value = (decimal)myParams.Polygon_MaxSize;
             // The count is stored as a double and truncated back to an integer here.
             numMaxCandidates.Value = (int)myParams.Polygon_MaxObjectNr;
             chkGrayCompareEnable.Checked = myParams.Polygon_CompareUpDown;
@@ -685,12 +683,12 @@ namespace Visual_components
             numericGrayscaleMax.Value = myParams.Polygon_GrayScaleMax;
             chk_angle.Checked = myParams.Polygon_ShowAngles;
 
-            checkBox3.Checked = myParams.Fiducial_Invert;
-            numericUpDown7.Value = myParams.Fiducial_Threshold;
-            numericUpDown8.Value = (decimal)myParams.Fiducial_ROIX;
-            numericUpDown9.Value = (decimal)myParams.Fiducial_ROIY;
-            numericUpDown11.Value = (decimal)myParams.Fiducial_MinSize;
-            numericUpDown10.Value = (decimal)myParams.Fiducial_MaxSize;
+            chkFiducialInvert.Checked = myParams.Fiducial_Invert;
+            numFiducialThreshold.Value = myParams.Fiducial_Threshold;
+            numFiducialRoiX.Value = (decimal)myParams.Fiducial_ROIX;
+            numFiducialRoiY.Value = (decimal)myParams.Fiducial_ROIY;
+            numFiducialMinSize.Value = (decimal)myParams.Fiducial_MinSize;
+            numFiducialMaxSize.Value = (decimal)myParams.Fiducial_MaxSize;
             chkFiducialGrayEnable.Checked = myParams.Fiducial_GrayScale;
             numFiducialGrayMin.Value = myParams.Fiducial_GrayScaleMin;
             numFiducialGrayMax.Value = myParams.Fiducial_GrayScaleMax;
@@ -720,11 +718,11 @@ namespace Visual_components
             cmbPartType.Text = "Polygon object";                    
 
             chkInvert.Checked = false;
-            numericUpDown1.Value = 140;                     // threshold
-            numericUpDown2.Value = 20;                             // MinArea
-            numericUpDown3.Value = 90;                             // MaxArea
-            numericUpDown5.Value = 5;                           // MinSize
-            numericUpDown4.Value = 20;                           // MaxSize
+            numThreshold.Value = 140;                     // threshold
+            numMinArea.Value = 20;                             // MinArea
+            numMaxArea.Value = 90;                             // MaxArea
+            numMinSize.Value = 5;                           // MinSize
+            numMaxSize.Value = 20;                           // MaxSize
 
             numMaxCandidates.Value = 100;
             chkGrayCompareEnable.Checked = false;
@@ -737,12 +735,12 @@ namespace Visual_components
             numericGrayscaleMax.Value = 200;
             chk_angle.Checked = true;
 
-            checkBox3.Checked = false;                      // Fiducial invert
-            numericUpDown7.Value = 140;                      // Threshold
-            numericUpDown8.Value = 20;                              // ROI Px
-            numericUpDown9.Value = 20;                              // ROI Py
-            numericUpDown11.Value = 1;                           // MinSize
-            numericUpDown10.Value = 6;                         // MaxSize
+            chkFiducialInvert.Checked = false;                      // Fiducial invert
+            numFiducialThreshold.Value = 140;                      // Threshold
+            numFiducialRoiX.Value = 20;                              // ROI Px
+            numFiducialRoiY.Value = 20;                              // ROI Py
+            numFiducialMinSize.Value = 1;                           // MinSize
+            numFiducialMaxSize.Value = 6;                         // MaxSize
             chkFiducialGrayEnable.Checked = false;
             numFiducialGrayMin.Value = 100;
             numFiducialGrayMax.Value = 200;

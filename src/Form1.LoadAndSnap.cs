@@ -96,26 +96,26 @@ namespace Visual_components
             if (p.Name == "Fiducial")
             {
                 // Fiducial settings come from fiducial page
-                p.Invert = checkBox3.Checked;
-                p.Threshold = (int)numericUpDown7.Value;
+                p.Invert = chkFiducialInvert.Checked;
+                p.Threshold = (int)numFiducialThreshold.Value;
                 p.CloseMm = 0.6;
                 p.OpenMm = 0.2;
 
                 p.MinAreaMm2 = 0.1;
                 p.MaxAreaMm2 = 4000.0;
-                p.MinBoxMm = (double)numericUpDown11.Value;
-                p.MaxBoxMm = (double)numericUpDown10.Value;
+                p.MinBoxMm = (double)numFiducialMinSize.Value;
+                p.MaxBoxMm = (double)numFiducialMaxSize.Value;
                 return;
             }
             p.Invert = chkInvert.Checked;
-            p.Threshold = (int)numericUpDown1.Value;
+            p.Threshold = (int)numThreshold.Value;
             p.CloseMm = 0.6;
             p.OpenMm = 0.2;
 
-            p.MinAreaMm2 = (double)numericUpDown2.Value;
-            p.MaxAreaMm2 = (double)numericUpDown3.Value;
-            p.MinBoxMm = (double)numericUpDown5.Value;
-            p.MaxBoxMm = (double)numericUpDown4.Value;
+            p.MinAreaMm2 = (double)numMinArea.Value;
+            p.MaxAreaMm2 = (double)numMaxArea.Value;
+            p.MinBoxMm = (double)numMinSize.Value;
+            p.MaxBoxMm = (double)numMaxSize.Value;
 
         }
         /// <summary>
@@ -258,14 +258,14 @@ namespace Visual_components
             _profiles.Add(new ComponentProfile()
             {
                 Name = "Polygon object",
-                Threshold = (int)numericUpDown1.Value,
+                Threshold = (int)numThreshold.Value,
                 Invert = false,
                 CloseMm = 0.6,
                 OpenMm = 0.2,
-                MinAreaMm2 = (double)numericUpDown2.Value,
-                MaxAreaMm2 = (double)numericUpDown3.Value,
-                MinBoxMm = (double)numericUpDown5.Value,
-                MaxBoxMm = (double)numericUpDown4.Value
+                MinAreaMm2 = (double)numMinArea.Value,
+                MaxAreaMm2 = (double)numMaxArea.Value,
+                MinBoxMm = (double)numMinSize.Value,
+                MaxBoxMm = (double)numMaxSize.Value
             });
 
             _profiles.Add(new ComponentProfile()

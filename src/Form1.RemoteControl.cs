@@ -141,7 +141,7 @@ namespace Visual_components
         }
 
         // "Setting" button TCP/IP Ethernet ON ,COM Port set
-        private void button3_Click(object sender, EventArgs e)
+        private void btnCommSettings_Click(object sender, EventArgs e)
         {
             using (CommSettingsForm dlg = new CommSettingsForm())
             {
@@ -433,7 +433,7 @@ namespace Visual_components
         }
 
         // Set back to default parameters.
-        private void button4_Click(object sender, EventArgs e)
+        private void btnDefaultParams_Click(object sender, EventArgs e)
         {
             var result = MessageBox.Show(
             "Are you sure you want to set back the default parameters?",
@@ -471,7 +471,7 @@ namespace Visual_components
         }
 
         //Profile Setting Button.
-        private void button5_Click(object sender, EventArgs e)
+        private void btnCameraProfiles_Click(object sender, EventArgs e)
         {
             using (var dlg = new CameraSettings())
             {
@@ -483,11 +483,11 @@ namespace Visual_components
                 // else, Cancel (changes discarded)
             }
         }
-        private void checkBox1_CheckedChanged(object sender, EventArgs e)
+        private void chkHideControls_CheckedChanged(object sender, EventArgs e)
         {
             if (run_event2)
             {
-                if (checkBox1.Checked)
+                if (chkHideControls.Checked)
                 {
                     panel5.Hide();
                     panel6.Hide();
@@ -506,7 +506,7 @@ namespace Visual_components
         }
         private void hide_controls()
         {
-            checkBox1.Checked = Settings1.Default.HideControls;
+            chkHideControls.Checked = Settings1.Default.HideControls;
             if (Settings1.Default.HideControls)
             {
                 panel5.Hide();
@@ -670,8 +670,8 @@ namespace Visual_components
             }
         }
 
-        // Main snap and detect button.
-        private void button6_Click(object sender, EventArgs e)
+        // Snap only, without detection.
+        private void btnSnapOnly_Click(object sender, EventArgs e)
         {
             snap();
         }

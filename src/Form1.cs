@@ -55,14 +55,14 @@ namespace Visual_components
         private Label lblPickXmm;
         private Label lblAngle;
         private Label label1;
-        private NumericUpDown numericUpDown1;
-        private NumericUpDown numericUpDown2;
+        private NumericUpDown numThreshold;
+        private NumericUpDown numMinArea;
         private Label label2;
-        private NumericUpDown numericUpDown3;
+        private NumericUpDown numMaxArea;
         private Label label3;
-        private NumericUpDown numericUpDown4;
+        private NumericUpDown numMaxSize;
         private Label label4;
-        private NumericUpDown numericUpDown5;
+        private NumericUpDown numMinSize;
         private Label label5;
         private CheckBox chkCrosshair;
         private CheckBox chkGrayCompareEnable;
@@ -75,16 +75,16 @@ namespace Visual_components
         private Label label6;
         private NumericUpDown numMaxCandidates;
         private GroupBox groupBox3;
-        private CheckBox checkBox3;
+        private CheckBox chkFiducialInvert;
         private Label label8;
-        private NumericUpDown numericUpDown7;
-        private NumericUpDown numericUpDown8;
+        private NumericUpDown numFiducialThreshold;
+        private NumericUpDown numFiducialRoiX;
         private Label label9;
         private Label label10;
-        private NumericUpDown numericUpDown9;
-        private NumericUpDown numericUpDown10;
+        private NumericUpDown numFiducialRoiY;
+        private NumericUpDown numFiducialMaxSize;
         private Label label11;
-        private NumericUpDown numericUpDown11;
+        private NumericUpDown numFiducialMinSize;
         private Label label12;
         private GroupBox groupBox4;
         private Label lblCannyLow;
@@ -121,9 +121,9 @@ namespace Visual_components
         private CheckBox chkFiducialGrayEnable;
         private NumericUpDown numFiducialGrayMax;
         private Label lblOkNok;
-        private Button button1;
-        private Button button2;
-        private Button button3;
+        private Button btnSaveParams;
+        private Button btnLoadParams;
+        private Button btnCommSettings;
         private GroupBox groupBox1;
         private TextBox txtParams;
         private Label label15;
@@ -132,17 +132,17 @@ namespace Visual_components
         private TextBox txtResult;
         private Label label16;
         private Label lblStatusCon;
-        private Button button4;
+        private Button btnDefaultParams;
         private NumericUpDown numericUpDownCameraIndex;
         private Label label17;
-        private Button button5;
+        private Button btnCameraProfiles;
         private Panel panel5;
-        private CheckBox checkBox1;
+        private CheckBox chkHideControls;
         private Panel panel6;
         private Button btnLicensing;
         private Label lblLicenceInfo;
         private Panel panel7;
-        private Button button6;
+        private Button btnSnapOnly;
 
         /// <summary>
         /// Writes under HKEY_CURRENT_USER, so the value is per Windows user and needs no admin
@@ -247,30 +247,30 @@ namespace Visual_components
             toolTip1.SetToolTip(roicornerY, "ROI (searching area) Y szie in mm. Value 0.1 mm to 100 mm\"");
 
             toolTip1.SetToolTip(label8, "Minimum edge votes for line detection (higher = only strong lines). Value 1..254");
-            toolTip1.SetToolTip(numericUpDown7, "Minimum edge votes for line detection (higher = only strong lines). Value 1..254");
+            toolTip1.SetToolTip(numFiducialThreshold, "Minimum edge votes for line detection (higher = only strong lines). Value 1..254");
             toolTip1.SetToolTip(label9, "ROI (searching area) X szie in mm. Value 0.1 mm to 100 mm");
-            toolTip1.SetToolTip(numericUpDown8, "ROI (searching area) X szie in mm. Value 0.1 mm to 100 mm");
+            toolTip1.SetToolTip(numFiducialRoiX, "ROI (searching area) X szie in mm. Value 0.1 mm to 100 mm");
             toolTip1.SetToolTip(label10, "ROI (searching area) Y szie in mm. Value 0.1 mm to 100 mm");
-            toolTip1.SetToolTip(numericUpDown9, "ROI (searching area) Y szie in mm. Value 0.1 mm to 100 mm");
+            toolTip1.SetToolTip(numFiducialRoiY, "ROI (searching area) Y szie in mm. Value 0.1 mm to 100 mm");
             toolTip1.SetToolTip(label11, "Fiducial minimum detection X szie in mm. Value 0.01 mm to 100 mm");
-            toolTip1.SetToolTip(numericUpDown11, "Fiducial minimum detection X szie in mm. Value 0.01 mm to 100 mm");
+            toolTip1.SetToolTip(numFiducialMinSize, "Fiducial minimum detection X szie in mm. Value 0.01 mm to 100 mm");
             toolTip1.SetToolTip(label12, "Fiducial minimum detection Y szie in mm. Value 0.01 mm to 100 mm");
-            toolTip1.SetToolTip(numericUpDown10, "Fiducial minimum detection Y szie in mm. Value 0.01 mm to 100 mm");
+            toolTip1.SetToolTip(numFiducialMaxSize, "Fiducial minimum detection Y szie in mm. Value 0.01 mm to 100 mm");
 
             toolTip1.SetToolTip(radioEdgeVertical, "Detect only vertical edge.");
             toolTip1.SetToolTip(radioEdgeHorizontal, "Detect only horizontal edge.");
             toolTip1.SetToolTip(chkInvert, "Un-checked => object brighter than background. Checked => object darker than background.");
 
             toolTip1.SetToolTip(label1, "Higher: find higher contrast objects only. Value 1-254.");
-            toolTip1.SetToolTip(numericUpDown1, "Higher: find higher contrast objects only. Value 1-254.");
+            toolTip1.SetToolTip(numThreshold, "Higher: find higher contrast objects only. Value 1-254.");
             toolTip1.SetToolTip(label2, "Object minimum area in mm2. Value 0.1 mm2 to 10000 mm2");
-            toolTip1.SetToolTip(numericUpDown2, "Object minimum area in mm2. Value 0.1 mm2 to 10000 mm2");
+            toolTip1.SetToolTip(numMinArea, "Object minimum area in mm2. Value 0.1 mm2 to 10000 mm2");
             toolTip1.SetToolTip(label3, "Object maximum area in mm2. Value 0.1 mm2 to 10000 mm2");
-            toolTip1.SetToolTip(numericUpDown3, "Object maximum area in mm2. Value 0.1 mm2 to 10000 mm2");
+            toolTip1.SetToolTip(numMaxArea, "Object maximum area in mm2. Value 0.1 mm2 to 10000 mm2");
             toolTip1.SetToolTip(label5, "Object minimum size in mm. Value 0.1 mm to 1000 mm");
-            toolTip1.SetToolTip(numericUpDown5, "Object minimum size in mm. Value 0.1 mm to 1000 mm");
+            toolTip1.SetToolTip(numMinSize, "Object minimum size in mm. Value 0.1 mm to 1000 mm");
             toolTip1.SetToolTip(label4, "Object maximum size in mm2. Value 0.1 mm to 50000 mm");
-            toolTip1.SetToolTip(numericUpDown4, "Object maximum size in mm2. Value 0.1 mm to 50000 mm");
+            toolTip1.SetToolTip(numMaxSize, "Object maximum size in mm2. Value 0.1 mm to 50000 mm");
             toolTip1.SetToolTip(label6, "Maximum number of detected objects");
             toolTip1.SetToolTip(numMaxCandidates, "Maximum number of detected objects");
             toolTip1.SetToolTip(chkGrayCompareEnable, "Additional filter. Use it to reject objects where ROI upper and lower side brightness (STATIC) is different");

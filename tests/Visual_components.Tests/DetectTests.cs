@@ -100,7 +100,7 @@ namespace Visual_components.Tests
                 Detect(app, "Fiducial find", "OK");
                 Assert.Equal("X: -4.020 mm", app.Text("lblPickXmm"));
                 Assert.Equal("Y: -6.000 mm", app.Text("lblPickYmm"));
-                app.Get<NumericUpDown>("numericUpDown8").Value = 5;
+                app.Get<NumericUpDown>("numFiducialRoiX").Value = 5;
                 Detect(app, "Fiducial not found", "NOK");
                 Assert.Equal(("X: -", "Y: -", "NOK"), (app.Text("lblPickXmm"), app.Text("lblPickYmm"), app.Field<string>("resultF")));
             });

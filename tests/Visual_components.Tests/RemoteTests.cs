@@ -24,7 +24,7 @@ namespace Visual_components.Tests
                 var answers = new[] { "PONG", "PARAM_OK", "PARAM_ERR|Invalid or unknown parameter: Polygon_Threshold", "RESULT|OK;X:+2.000;Y:+2.000;Angle:0.0;" };
                 Assert.Equal(answers, Tcp(port, sent));
                 Assert.True(App.Pump(() => app.Text("lblStatusCon") == "Client disconnected."));
-                Assert.Equal(150, app.Get<NumericUpDown>("numericUpDown1").Value);
+                Assert.Equal(150, app.Get<NumericUpDown>("numThreshold").Value);
                 Assert.True(app.Get<RadioButton>("radioEdgeHorizontal").Checked);
                 string json = File.ReadAllText("vision_params.json");
                 Assert.Contains("\"Polygon_Threshold\": 150,", json);
@@ -56,7 +56,7 @@ namespace Visual_components.Tests
                     line.Open();
                     Assert.Equal(new[] { "PONG", "PARAM_OK", "RESULT|NOK" },
                                  Talk(l => { line.WriteLine(l); return line.ReadLine(); }, "PING", "PARAM:Polygon_MinArea=1.5", "DETECT"));
-                    Assert.Equal(1.5m, app.Get<NumericUpDown>("numericUpDown2").Value);
+                    Assert.Equal(1.5m, app.Get<NumericUpDown>("numMinArea").Value);
                     Assert.Contains("\"Polygon_MinArea\": 1.5,", File.ReadAllText("vision_params.json"));
 
                     // Closing the form closes the port; the thread blocked in ReadLine then ends
@@ -90,31 +90,31 @@ namespace Visual_components.Tests
                 });
 
                 Set(true, true, p1);
-                app.Click("button3");
+                app.Click("btnCommSettings");
                 Assert.Equal($"Listening on TCP port {p1}...", app.Text("lblStatusCon"));
                 Assert.True(Settings1.Default.EnableCon && Settings1.Default.TCP && Settings1.Default.TCPport == p1);
                 Set(true, true, p1); // again while listening
-                app.Click("button3");
+                app.Click("btnCommSettings");
                 Assert.Equal("PONG", Tcp(p1, "PING").Single());
 
                 Set(true, true, p2);
-                app.Click("button3");
+                app.Click("btnCommSettings");
                 Assert.Equal("PONG", Tcp(p2, "PING").Single());
                 Refused(p1);
 
                 Set(false, true, p2);
-                app.Click("button3");
+                app.Click("btnCommSettings");
                 Assert.Equal("Stopped.", app.Text("lblStatusCon"));
                 Assert.False(Settings1.Default.EnableCon);
                 Refused(p2);
 
                 Set(true, true, p1, "COM9", "Cancel");
-                app.Click("button3");
+                app.Click("btnCommSettings");
                 Assert.True(!Settings1.Default.EnableCon && Settings1.Default.TCPport == p2 && Settings1.Default.COMport == "COM1");
                 Refused(p1);
 
                 Set(true, false, p2, "/nonexistent/tty");
-                app.Click("button3");
+                app.Click("btnCommSettings");
                 Assert.True(Settings1.Default.EnableCon && !Settings1.Default.TCP && Settings1.Default.COMport == "/nonexistent/tty");
                 Assert.Equal("Serial port error", app.Dialogs.Last());
                 Refused(p2);
@@ -125,7 +125,7 @@ namespace Visual_components.Tests
                 try
                 {
                     Set(true, true, p1);
-                    app.Click("button3");
+                    app.Click("btnCommSettings");
                     Assert.Equal("TCP connection error.", app.Dialogs.Last());
                 }
                 finally { taken.Stop(); }

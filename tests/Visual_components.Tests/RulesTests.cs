@@ -54,7 +54,7 @@ namespace Visual_components.Tests
             {
                 Scene.Save(g => { });
                 app.Start();
-                app.Click("button6");
+                app.Click("btnSnapOnly");
                 Assert.Equal(new Rectangle(550, 350, 500, 500), app.Call("CenterRoiPx", 10.0, 10.0));
                 Assert.Equal(new Rectangle(0, 0, 1600, 1200), app.Call("CenterRoiPx", 100.0, 100.0));
                 app.SetField("_mmPerPixel", 0.0);
@@ -77,7 +77,7 @@ namespace Visual_components.Tests
                     Scene.Box(g, 450, 450, 50, 50);     // 50 px: kept without calibration
                 });
                 app.Start();
-                app.Click("button6");
+                app.Click("btnSnapOnly");
                 var profile = new ComponentProfile { Threshold = 140, CloseMm = 0.6, OpenMm = 0.2, MinAreaMm2 = 20, MaxAreaMm2 = 90, MinBoxMm = 5, MaxBoxMm = 20 };
                 List<Point> Centres() => ((List<Candidate>)app.Call("DetectCandidates", app.Field<Mat>("_lastFrame"), profile)!)
                     .Select(c => c.CenterPx).OrderBy(p => p.X).ToList();

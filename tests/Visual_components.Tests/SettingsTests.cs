@@ -13,26 +13,26 @@ namespace Visual_components.Tests
                 Scene.Save(g => { });
                 File.WriteAllText("vision_params.json", "{\"Polygon_Threshold\":170,\"OBJECT_TYPE\":\"Fiducial\"}");
                 app.Start();
-                var threshold = app.Get<NumericUpDown>("numericUpDown1");
+                var threshold = app.Get<NumericUpDown>("numThreshold");
                 app.Answer(App.Press("Yes"));
-                app.Click("button2");
+                app.Click("btnLoadParams");
                 Assert.Equal(170, threshold.Value);
                 Assert.Equal("Fiducial", app.Text("cmbPartType"));
 
                 threshold.Value = 150;
                 app.Answer(App.Press("Yes"));
-                app.Click("button1");
+                app.Click("btnSaveParams");
                 Assert.Equal(150, JsonSerializer.Deserialize<VisionParams>(File.ReadAllText("vision_params.json"))!.Polygon_Threshold);
                 threshold.Value = 160;
                 app.Answer(App.Press("Yes"));
-                app.Click("button2");
+                app.Click("btnLoadParams");
                 Assert.Equal(150, threshold.Value);
 
                 app.Answer(App.Press("No"));
-                app.Click("button4");
+                app.Click("btnDefaultParams");
                 Assert.Equal(150, threshold.Value);
                 app.Answer(App.Press("Yes"));
-                app.Click("button4");
+                app.Click("btnDefaultParams");
                 Assert.Equal(140, threshold.Value);
                 Assert.Equal("Polygon object", app.Text("cmbPartType"));
             });
@@ -78,7 +78,7 @@ namespace Visual_components.Tests
                     grid.Rows[0].Cells["CalibrationValue"].Value = 0.5;
                     App.Button(dlg, "Cancel").PerformClick();
                 });
-                app.Click("button5");
+                app.Click("btnCameraProfiles");
                 Assert.Equal(0.02, app.Field<List<CameraProfile>>("cameraProfiles").Single().CalibrationValue);
                 Assert.Equal(before, File.ReadAllText("camera_profiles.json"));
 
@@ -92,7 +92,7 @@ namespace Visual_components.Tests
                     App.Button(dlg, "Remove").PerformClick();
                     App.Button(dlg, "OK").PerformClick();
                 });
-                app.Click("button5");
+                app.Click("btnCameraProfiles");
                 var kept = app.Field<List<CameraProfile>>("cameraProfiles");
                 Assert.Equal(new[] { (0, 0.04), (2, 0.02) }, kept.Select(p => (p.CameraIndex, p.CalibrationValue)));
                 Assert.Equal(new[] { 0, 2 }, JsonSerializer.Deserialize<List<CameraProfile>>(File.ReadAllText("camera_profiles.json"))!.Select(p => p.CameraIndex));
@@ -106,18 +106,18 @@ namespace Visual_components.Tests
             {
                 Scene.Save(g => { });
                 app.Start();
-                app.Get<CheckBox>("checkBox1").Checked = true;
+                app.Get<CheckBox>("chkHideControls").Checked = true;
                 Assert.False(app.Get<Panel>("panel5").Visible);
                 app.Form.Bounds = new Rectangle(30, 40, 1200, 800);
                 app.Form.Close();
                 Settings1.Default.Reload();
 
                 app.Start();
-                Assert.True(app.Get<CheckBox>("checkBox1").Checked);
+                Assert.True(app.Get<CheckBox>("chkHideControls").Checked);
                 Assert.False(app.Get<Panel>("panel5").Visible);
                 Assert.False(app.Get<Panel>("panel6").Visible);
                 Assert.Equal(new Rectangle(30, 40, 1200, 800), app.Form.Bounds);
-                app.Get<CheckBox>("checkBox1").Checked = false;
+                app.Get<CheckBox>("chkHideControls").Checked = false;
                 Assert.True(app.Get<Panel>("panel5").Visible);
             });
         }

@@ -55,8 +55,8 @@ namespace Visual_components.Tests
                 app.Click("btnMeasureBrightness");
                 app.ClickImage(200, 150);
                 Assert.Equal("Grayscale at ROI: 200.0", app.Text("lblStatus"));
-                app.Get<NumericUpDown>("numericUpDown2").Value = 10; // min area (mm²), the part is 4 × 4 mm
-                app.Get<NumericUpDown>("numericUpDown5").Value = 3;  // min size (mm)
+                app.Get<NumericUpDown>("numMinArea").Value = 10; // min area (mm²), the part is 4 × 4 mm
+                app.Get<NumericUpDown>("numMinSize").Value = 3;  // min size (mm)
                 app.Click("btnSnap");
                 Assert.Equal("Found: 1", app.Text("lblStatus"));
                 Assert.Equal("OK", app.Text("lblOkNok"));
@@ -70,7 +70,7 @@ namespace Visual_components.Tests
             {
                 SmallScene();
                 app.Start();
-                app.Click("button6");
+                app.Click("btnSnapOnly");
                 Bitmap Shown() => (Bitmap)app.Get<PictureBox>("pictureBox1").Image;
                 app.Get<CheckBox>("chkCrosshair").Checked = true;
                 Assert.Equal(Color.FromArgb(0, 0, 255), Shown().GetPixel(200, 10));
