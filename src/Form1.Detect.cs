@@ -255,7 +255,7 @@ namespace Visual_components
                                 Math.PI / 180.0,
                                 hthr, minLen, maxGap);
                             // Among segments with |cos| < 0.3, keep the one with the smallest horizontal extent
-                            LineSegment2D? HorBest = null;
+                            LineSegment2D? HBoxBest = null;
                             // Only segments with |cos| < 0.3 qualify, meaning steeper than about
                             // 72.5° from horizontal. Among those, the one with the smallest X
                             // extent, i.e. the most upright, wins.
@@ -263,24 +263,24 @@ namespace Visual_components
                             {
                                 double dx = l.P2.X - l.P1.X;
                                 double dy = l.P2.Y - l.P1.Y;
-                                double ang = Math.Abs(Math.Cos(Math.Atan2(dy, dx) * 180.0 / Math.PI * Math.PI / 180.0));
-                                if (ang < 0.3)
+                                double absCos = Math.Abs(Math.Cos(Math.Atan2(dy, dx) * 180.0 / Math.PI * Math.PI / 180.0));
+                                if (absCos < 0.3)
                                 {
-                                    if (HorBest == null || Math.Abs(dx) < Math.Abs(HorBest.Value.P2.X - HorBest.Value.P1.X))
+                                    if (HBoxBest == null || Math.Abs(dx) < Math.Abs(HBoxBest.Value.P2.X - HBoxBest.Value.P1.X))
                                     {
-                                        HorBest = l;
+                                        HBoxBest = l;
                                     }
                                 }
                             }
 
-                            if (HorBest != null)
+                            if (HBoxBest != null)
                             {
-                                var pstart = HorBest.Value.P1;
+                                var pstart = HBoxBest.Value.P1;
                                 // Hough coordinates are relative to HBox, so the box origin is
                                 // added to map them back into full-image coordinates.
                                 var p1_global = new Point(pstart.X + HBox.X, pstart.Y + HBox.Y);
 
-                                var pend = HorBest.Value.P2;
+                                var pend = HBoxBest.Value.P2;
                                 var p2_global = new Point(pend.X + HBox.X, pend.Y + HBox.Y);
 
                                 // Draw the measured edge in green
@@ -308,7 +308,7 @@ namespace Visual_components
                                 Math.PI / 180.0,
                                 hthr, minLen, maxGap);
                             // Among segments with |sin| < 0.3, keep the one with the smallest vertical extent
-                            LineSegment2D? VerBest = null;
+                            LineSegment2D? VBoxBest = null;
                             // Only segments with |sin| < 0.3 qualify, meaning within about 17.5°
                             // of horizontal. Among those, the one with the smallest Y extent, i.e.
                             // the flattest, wins.
@@ -316,24 +316,24 @@ namespace Visual_components
                             {
                                 double dx = l.P2.X - l.P1.X;
                                 double dy = l.P2.Y - l.P1.Y;
-                                double ang = Math.Abs(Math.Sin(Math.Atan2(dy, dx) * 180.0 / Math.PI * Math.PI / 180.0));
-                                if (ang < 0.3)
+                                double absSin = Math.Abs(Math.Sin(Math.Atan2(dy, dx) * 180.0 / Math.PI * Math.PI / 180.0));
+                                if (absSin < 0.3)
                                 {
-                                    if (VerBest == null || Math.Abs(dy) < Math.Abs(VerBest.Value.P2.Y - VerBest.Value.P1.Y))
+                                    if (VBoxBest == null || Math.Abs(dy) < Math.Abs(VBoxBest.Value.P2.Y - VBoxBest.Value.P1.Y))
                                     {
-                                        VerBest = l;
+                                        VBoxBest = l;
                                     }
                                 }
                             }
 
-                            if (VerBest != null)
+                            if (VBoxBest != null)
                             {
-                                var pstart = VerBest.Value.P1;
+                                var pstart = VBoxBest.Value.P1;
                                 // Shifts the segment from VBox-local coordinates into full-image
                                 // coordinates.
                                 var p1_global = new Point(pstart.X + VBox.X, pstart.Y + VBox.Y);
 
-                                var pend = VerBest.Value.P2;
+                                var pend = VBoxBest.Value.P2;
                                 var p2_global = new Point(pend.X + VBox.X, pend.Y + VBox.Y);
 
                                 // Draw the measured edge in green

@@ -188,11 +188,11 @@ namespace Visual_components
         {
             CheckLicenseAndTrial();
 
-            // run_event flags suppress control change handlers while values are set
+            // The handle*Change flags suppress control change handlers while values are set
             // programmatically during load.
-            run_event2 = false;
+            handleHideControlsChange = false;
             hide_controls();
-            run_event2 = true;
+            handleHideControlsChange = true;
 
             // Main window size/position
             this.StartPosition = FormStartPosition.Manual;
@@ -203,10 +203,10 @@ namespace Visual_components
             resize_windows();
 
             // Camera index
-            run_event = false;
+            handleCameraIndexChange = false;
             numericUpDownCameraIndex.Value = Settings1.Default.CameraIndex;
             _cameraIndex = Settings1.Default.CameraIndex;
-            run_event = true;
+            handleCameraIndexChange = true;
 
             // Load calibration + vision params ONCE
             myParams = LoadParams("vision_params.json");
@@ -243,7 +243,7 @@ namespace Visual_components
             lblStatusCon.Text = "No listening for TCP/RS232.";
             if (Settings1.Default.EnableCon)
             {
-                listening();
+                start_listening();
             }
 
             // Load mm/pixel scale

@@ -157,13 +157,13 @@ namespace Visual_components
             if (Settings1.Default.EnableCon)
             {
                 stop_listening();
-                listening();
+                start_listening();
             }
             else
                 stop_listening();
         }
         //TCP methods
-        private void listening()
+        private void start_listening()
         {
             if (Settings1.Default.TCP)
             {
@@ -451,7 +451,7 @@ namespace Visual_components
         // User can select the camera desired
         private void numericUpDownCameraIndex_ValueChanged(object sender, EventArgs e)
         {
-            if (run_event)
+            if (handleCameraIndexChange)
             {
                 int newIndex = (int)numericUpDownCameraIndex.Value;
                 if (_cameraIndex != newIndex)
@@ -485,7 +485,7 @@ namespace Visual_components
         }
         private void chkHideControls_CheckedChanged(object sender, EventArgs e)
         {
-            if (run_event2)
+            if (handleHideControlsChange)
             {
                 if (chkHideControls.Checked)
                 {

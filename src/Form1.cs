@@ -224,8 +224,8 @@ namespace Visual_components
         private int _cameraIndex = Settings1.Default.CameraIndex;
         private VideoCapture.API _api = VideoCapture.API.Msmf;
         private readonly List<ComponentProfile> _profiles = new List<ComponentProfile>();
-        bool run_event = true;  //Normal run of the Program Form 
-        bool run_event2 = true; // stop button of the Program Form
+        bool handleCameraIndexChange = true;  // off while Form1_Load sets the camera index
+        bool handleHideControlsChange = true; // off while Form1_Load sets the hide-controls box
         public Form1()
         {
             InitializeComponent();
@@ -479,7 +479,6 @@ namespace Visual_components
 
             float halfW = longDim / 2f;
             // The half keeps the full short dimension; only the long dimension is halved.
-            float halfH = shortDim;
 
             // ----- ROI 1 (arrow half) ---------------------------------------
             var C = rr.Center;
@@ -500,10 +499,10 @@ namespace Visual_components
             // Both halves take the edge angle rather than rr.Angle, so their width always runs
             // along the measured edge.
             var rectArrow = new RotatedRect(centreArrow,
-                                            new SizeF(halfW, halfH),
+                                            new SizeF(halfW, shortDim),
                                             (float)edgeAng);
             var rectOther = new RotatedRect(centreOther,
-                                            new SizeF(halfW, halfH),
+                                            new SizeF(halfW, shortDim),
                                             (float)edgeAng);
             return (rectArrow, rectOther);
         }
