@@ -263,7 +263,7 @@ namespace Visual_components
                             {
                                 double dx = l.P2.X - l.P1.X;
                                 double dy = l.P2.Y - l.P1.Y;
-                                double absCos = Math.Abs(Math.Cos(Math.Atan2(dy, dx) * 180.0 / Math.PI * Math.PI / 180.0));
+                                double absCos = Math.Abs(Math.Cos(Math.Atan2(dy, dx)));
                                 if (absCos < 0.3)
                                 {
                                     if (HBoxBest == null || Math.Abs(dx) < Math.Abs(HBoxBest.Value.P2.X - HBoxBest.Value.P1.X))
@@ -316,7 +316,7 @@ namespace Visual_components
                             {
                                 double dx = l.P2.X - l.P1.X;
                                 double dy = l.P2.Y - l.P1.Y;
-                                double absSin = Math.Abs(Math.Sin(Math.Atan2(dy, dx) * 180.0 / Math.PI * Math.PI / 180.0));
+                                double absSin = Math.Abs(Math.Sin(Math.Atan2(dy, dx)));
                                 if (absSin < 0.3)
                                 {
                                     if (VBoxBest == null || Math.Abs(dy) < Math.Abs(VBoxBest.Value.P2.Y - VBoxBest.Value.P1.Y))
@@ -378,8 +378,8 @@ namespace Visual_components
 
                                 lblPickXmm.Text = $"X: {xMm:+0.000;-0.000;0.000} mm";
                                 lblPickYmm.Text = $"Y: {yMm:+0.000;-0.000;0.000} mm";
-                                resultX = ($"X:{xMm:+0.000;-0.000;0.000}");
-                                resultY = ($"Y:{yMm:+0.000;-0.000;0.000}");
+                                resultX = $"X:{xMm:+0.000;-0.000;0.000}";
+                                resultY = $"Y:{yMm:+0.000;-0.000;0.000}";
                             }
                             else
                             {
@@ -389,18 +389,18 @@ namespace Visual_components
                                 // When uncalibrated, the labels still show pixel values, but the
                                 // reported results carry "error" so no pixel value is passed on as
                                 // mm.
-                                resultX = ("X:error");
-                                resultY = ("Y:error");
+                                resultX = "X:error";
+                                resultY = "Y:error";
                             }
 
 
 
                             lblStatus.Text = "Corner found";
                             lblOkNok.Text = "OK";
-                            resultF = ("OK");
+                            resultF = "OK";
 
                             // A corner has no orientation, so no angle is reported.
-                            resultD = ("Angle:-");
+                            resultD = "Angle:-";
                             lblOkNok.ForeColor = Color.LimeGreen;
 
                         }
@@ -417,10 +417,10 @@ namespace Visual_components
                         lblPickYmm.Text = "Y: -";
                         lblOkNok.Text = "NOK";
                         lblOkNok.ForeColor = Color.Red;
-                        resultX = ("X:-");
-                        resultY = ("Y:-");
-                        resultD = ("Angle:-");
-                        resultF = ("NOK");
+                        resultX = "X:-";
+                        resultY = "Y:-";
+                        resultD = "Angle:-";
+                        resultF = "NOK";
                     }
                     ShowMat(vis);
 
@@ -515,35 +515,32 @@ namespace Visual_components
 
                                 if (_mmPerPixel > 0)
                                 {
-                                    double px = midX;   // edge midpoint (image coords, top-left origin)
-                                    double py = midY;
-
                                     double centerX = _lastFrame.Width / 2.0;   // image center (since origin is center)
                                     double centerY = _lastFrame.Height / 2.0;
 
-                                    double xMm = (px - centerX) * _mmPerPixel;
-                                    double yMm = -(py - centerY) * _mmPerPixel; // flip Y so it matches X/Y grid convention
+                                    double xMm = (midX - centerX) * _mmPerPixel;
+                                    double yMm = -(midY - centerY) * _mmPerPixel; // flip Y so it matches X/Y grid convention
 
                                     lblPickXmm.Text = $"X: {xMm:+0.000;-0.000;0.000} mm";
                                     lblPickYmm.Text = $"Y: {yMm:+0.000;-0.000;0.000} mm";
-                                    resultX = ($"X:{xMm:+0.000;-0.000;0.000}");
-                                    resultY = ($"Y:{yMm:+0.000;-0.000;0.000}");
+                                    resultX = $"X:{xMm:+0.000;-0.000;0.000}";
+                                    resultY = $"Y:{yMm:+0.000;-0.000;0.000}";
                                 }
                                 else
                                 {
                                     // Fallback: not calibrated (still shows pixel coordinates)
                                     lblPickXmm.Text = $"X: {midX:0.0}";
                                     lblPickYmm.Text = $"Y: {midY:0.0}";
-                                    resultX = ("X:error");
-                                    resultY = ("Y:error");
+                                    resultX = "X:error";
+                                    resultY = "Y:error";
                                 }
                                 // --- Display Angle ---
                                 lblAngle.Text = $"Angle: {angleDeg:0.0}°";
-                                resultD = ($"Angle:{angleDeg:0.0}°");
+                                resultD = $"Angle:{angleDeg:0.0}°";
 
                                 lblStatus.Text = "Edge found";
                                 lblOkNok.Text = "OK";
-                                resultF = ("OK");
+                                resultF = "OK";
                                 lblOkNok.ForeColor = Color.LimeGreen;
 
                             }
@@ -555,10 +552,10 @@ namespace Visual_components
                                 lblAngle.Text = "Angle: -";
                                 lblOkNok.Text = "NOK";
                                 lblOkNok.ForeColor = Color.Red;
-                                resultX = ("X:-");
-                                resultY = ("Y:-");
-                                resultD = ("Angle:-");
-                                resultF = ("NOK");
+                                resultX = "X:-";
+                                resultY = "Y:-";
+                                resultD = "Angle:-";
+                                resultF = "NOK";
                             }
 
 
@@ -627,10 +624,10 @@ namespace Visual_components
                         lblPickYmm.Text = "Y: -";
                         lblOkNok.Text = "NOK";
                         lblOkNok.ForeColor = Color.Red;
-                        resultX = ("X:-");
-                        resultY = ("Y:-");
-                        resultD = ("Angle:-");
-                        resultF = ("NOK");
+                        resultX = "X:-";
+                        resultY = "Y:-";
+                        resultD = "Angle:-";
+                        resultF = "NOK";
                         ShowMat(vis);
                         return;
                     }
@@ -668,16 +665,16 @@ namespace Visual_components
 
                         lblPickXmm.Text = $"X: {xMm:+0.000;-0.000;0.000} mm";
                         lblPickYmm.Text = $"Y: {yMm:+0.000;-0.000;0.000} mm";
-                        resultX = ($"X:{xMm:+0.000;-0.000;0.000}");
-                        resultY = ($"Y:{yMm:+0.000;-0.000;0.000}");
+                        resultX = $"X:{xMm:+0.000;-0.000;0.000}";
+                        resultY = $"Y:{yMm:+0.000;-0.000;0.000}";
                     }
                     else
                     {
                         // When uncalibrated, the labels show zeros but the results say "error".
                         lblPickXmm.Text = "X: 0.000 mm";
                         lblPickYmm.Text = "Y: 0.000 mm";
-                        resultX = ("X:error");
-                        resultY = ("Y:error");
+                        resultX = "X:error";
+                        resultY = "Y:error";
                     }
 
                     lblStatus.Text = "Fiducial find";
@@ -685,8 +682,8 @@ namespace Visual_components
 
                     lblOkNok.Text = "OK";
                     lblOkNok.ForeColor = Color.LimeGreen;
-                    resultD = ("Angle:-");
-                    resultF = ("OK");
+                    resultD = "Angle:-";
+                    resultF = "OK";
                     // Also draw its box explicitly
                     CvInvoke.Rectangle(vis, best.Box, new MCvScalar(0, 255, 0), 2);
 
@@ -706,10 +703,10 @@ namespace Visual_components
                     lblPickYmm.Text = "Y: -";
                     lblOkNok.Text = "NOK";
                     lblOkNok.ForeColor = Color.Red;
-                    resultX = ("X:-");
-                    resultY = ("Y:-");
-                    resultD = ("Angle:-");
-                    resultF = ("NOK");
+                    resultX = "X:-";
+                    resultY = "Y:-";
+                    resultD = "Angle:-";
+                    resultF = "NOK";
                     ShowMat(vis);
                     return;
                 }
@@ -859,10 +856,10 @@ namespace Visual_components
                     lblPickYmm.Text = "Y: -";
                     lblOkNok.Text = "NOK";
                     lblOkNok.ForeColor = Color.Red;
-                    resultX = ("X:-");
-                    resultY = ("Y:-");
-                    resultD = ("Angle:-");
-                    resultF = ("NOK");
+                    resultX = "X:-";
+                    resultY = "Y:-";
+                    resultD = "Angle:-";
+                    resultF = "NOK";
                     ShowMat(vis);
                     return;
                 }
@@ -899,15 +896,15 @@ namespace Visual_components
 
                     lblPickXmm.Text = $"X: {xMm:+0.000;-0.000;0.000} mm";
                     lblPickYmm.Text = $"Y: {yMm:+0.000;-0.000;0.000} mm";
-                    resultX = ($"X:{xMm:+0.000;-0.000;0.000}");
-                    resultY = ($"Y:{yMm:+0.000;-0.000;0.000}");
+                    resultX = $"X:{xMm:+0.000;-0.000;0.000}";
+                    resultY = $"Y:{yMm:+0.000;-0.000;0.000}";
                 }
                 else
                 {
                     lblPickXmm.Text = "X: (no calib)";
                     lblPickYmm.Text = "Y: (no calib)";
-                    resultX = ("X:error");
-                    resultY = ("Y:error");
+                    resultX = "X:error";
+                    resultY = "Y:error";
                 }
                 MeasuredAngle_0to90(main.RotBox, squareDiffFrac: 0.2);
 
@@ -916,8 +913,8 @@ namespace Visual_components
 
                 lblOkNok.Text = "OK";
                 lblOkNok.ForeColor = Color.LimeGreen;
-                resultD = ($"Angle:{main.AngleDeg:F1}");
-                resultF = ("OK");
+                resultD = $"Angle:{main.AngleDeg:F1}";
+                resultF = "OK";
 
                 ShowMat(vis);
             }

@@ -303,8 +303,8 @@ namespace Visual_components
 
             // The driver may not accept the requested size, so the actual width and height are
             // read back and shown.
-            _cap.Set(CapProp.FrameWidth, Convert.ToInt32(target_w));
-            _cap.Set(CapProp.FrameHeight, Convert.ToInt32(target_h));
+            _cap.Set(CapProp.FrameWidth, target_w);
+            _cap.Set(CapProp.FrameHeight, target_h);
 
             double w = _cap.Get(CapProp.FrameWidth);
             double h = _cap.Get(CapProp.FrameHeight);

@@ -145,14 +145,7 @@ namespace Visual_components
         {
             using (CommSettingsForm dlg = new CommSettingsForm())
             {
-                var result = dlg.ShowDialog();
-                if (result == DialogResult.OK)
-                {
-                    bool UsetTcp = dlg.UseTCP;
-                    int TcpPort = dlg.TcpPort;
-                    string ComPort = dlg.ComPort;
-                    int BaudRate = dlg.BaudRate;
-                }
+                dlg.ShowDialog();
             }
             if (Settings1.Default.EnableCon)
             {
