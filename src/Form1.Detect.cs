@@ -711,7 +711,7 @@ namespace Visual_components
                     return;
                 }
 
-                // 1) Sort by distance to image center, keep only N for visualization
+                // Sort by distance to image center, keep only N for visualization
                 var cx = _lastFrame.Width / 2;
                 var cy = _lastFrame.Height / 2;
 
@@ -728,7 +728,7 @@ namespace Visual_components
                     .Take(N)
                     .ToList();
 
-                // 2) BGA filter by GRAY by comparing with 180 degres opposite side of the edge
+                // BGA filter by GRAY by comparing with 180 degres opposite side of the edge
                 var bgaBlocks = new List<Candidate>();
 
                 foreach (var c in candidates)
@@ -863,7 +863,7 @@ namespace Visual_components
                     ShowMat(vis);
                     return;
                 }
-                // 3) Choose ONE “main” candidate = closest to image center
+                // Choose ONE “main” candidate = closest to image center
                 var imgCenter = new Point(_lastFrame.Width / 2, _lastFrame.Height / 2);
 
                 // Of the blocks that passed, the one nearest the image centre is reported. Ties go

@@ -277,7 +277,7 @@ namespace Visual_components
             toolTip1.SetToolTip(chkSideBySideEnable, "Additional filter. Use it for polarity inspection based on dinamic (follow rotation) side brightness compare.");
         }
 
-        // 1) Cross‐shaped crosshair draw
+        // Cross-shaped crosshair draw
         private void DrawCrosshair(Mat img, Point pt, int size = 10, int thickness = 2)
         {
             // horizontal
@@ -294,7 +294,7 @@ namespace Visual_components
                 thickness, LineType.EightConnected, 0);
         }
 
-        // 3) Measure one side-half/side/between points
+        // Measure between the two clicked points
         private void MeasureAndDisplay()
         {
             // Needs both clicked points and a captured frame; otherwise nothing is drawn.
@@ -304,7 +304,7 @@ namespace Visual_components
             // Drawing goes on a copy so _lastFrame stays unmarked for later processing.
             var overlay = _lastFrame.Clone();
 
-            // 2.1) Mark each click with a small circle + cross
+            // Mark each click with a small circle + cross
 
             // P1
             CvInvoke.Circle(overlay, _measureP1.Value, 10, new MCvScalar(0, 255, 0), 2);
@@ -329,7 +329,7 @@ namespace Visual_components
                 _measureP2.Value,
                 new MCvScalar(0, 255, 0),
                 2);
-            // 2.3) Compute real-world deltas in mm
+            // Compute real-world deltas in mm
             double dx_px = _measureP2.Value.X - _measureP1.Value.X;
             double dy_px = _measureP2.Value.Y - _measureP1.Value.Y;
             double distPx = Math.Sqrt(dx_px * dx_px + dy_px * dy_px);
@@ -345,18 +345,18 @@ namespace Visual_components
                 dist_mm = distPx * _mmPerPixel;   // straight-line distance in mm
             }
 
-            // 2.4) Compute angle of this two-point line (in degrees)
+            // Compute angle of this two-point line (in degrees)
             double angleDeg = Math.Atan2(-dy_px, dx_px) * 180.0 / Math.PI;
 
-            // 2.5) Update the status label
+            // Update the status label
             lblStatus.Text =
                 $"ΔX: {dx_mm:+0.000;-0.000;0.000} mm, ΔY: {dy_mm:+0.000;-0.000;0.000} mm, " +
                 $"Len: {dist_mm:0.000} mm, Angle: {angleDeg:0.0}°";
 
-            // 2.6) Show the annotated image
+            // Show the annotated image
             ShowMat(overlay);
 
-            // 2.7) Reset for next measurement
+            // Reset for next measurement
             _measureP1 = null;
             _measureP2 = null;
 
@@ -425,12 +425,12 @@ namespace Visual_components
             // measured A–B
             var (A, B, edgeAng, _) = GetMeasuredEdgeAB(rr);
 
-            // 1) draw the measured edge
+            // draw the measured edge
             Point p1 = Point.Round(A);
             Point p2 = Point.Round(B);
             CvInvoke.Line(img, p1, p2, color, thickness);
 
-            // 2) arrowhead at the end point B, along the edge direction
+            // arrowhead at the end point B, along the edge direction
             double a = edgeAng * Math.PI / 180.0;
 
             // Arrowhead arms are 30 px long at ±30° from the edge, drawn back from B.
@@ -627,10 +627,10 @@ namespace Visual_components
         {
             int cx = img.Width / 2;
             int cy = img.Height / 2;
-            // горизонталь
+            // horizontal
             CvInvoke.Line(img, new Point(0, cy), new Point(img.Width - 1, cy),
                           color, thickness, LineType.EightConnected, 0);
-            // вертикаль
+            // vertical
             CvInvoke.Line(img, new Point(cx, 0), new Point(cx, img.Height - 1),
                           color, thickness, LineType.EightConnected, 0);
         }
