@@ -147,13 +147,11 @@ namespace Visual_components
             {
                 dlg.ShowDialog();
             }
+            stop_listening();
             if (Settings1.Default.EnableCon)
             {
-                stop_listening();
                 start_listening();
             }
-            else
-                stop_listening();
         }
         //TCP methods
         private void start_listening()
